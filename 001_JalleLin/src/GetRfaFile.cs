@@ -280,14 +280,124 @@ internal class GetRfaFile
     /// This overload re-sorts the grid by the name column after each add; the one-name overload
     /// below adds without sorting.
     /// </summary>
-    internal void add_dgv1_parameters(string name, string type, string guid, AddSharedParametersForm f)
+    internal void add_dgv1_parameters(string name, string type, string guid, TelneFen.ReplaceSharedParametersForm f)
     {
-        f.familyListGrid.Rows.Add(new Object[] { false, name, type, guid });
-        f.familyListGrid.Sort(f.familyListGrid.Columns[1], System.ComponentModel.ListSortDirection.Ascending);
+        f.dgv1.Rows.Add(new Object[] { false, name, type, guid });
+        f.dgv1.Sort(f.dgv1.Columns[1], System.ComponentModel.ListSortDirection.Ascending);
     }
 
     internal void add_dgv1_parameters(string name, AddSharedParametersForm f)
     {
         f.familyListGrid.Rows.Add(new Object[] { false, name });
+    }
+    /// <summary>
+    /// The Delete window's picker: one Family list row per opened file, then the Parameters grid is
+    /// rebuilt from the opened documents by the window itself.
+    /// </summary>
+    internal string BrowseRfaFiles(Document doc, DeleteParametersForm f)
+    {
+        if (!OpenFamilyFiles(doc, f.label1, f.Ddoc, "Delete Parameters"))
+            return "false";
+
+        f.contFamilyList = 0;
+        f.FamilyGrid.Rows.Clear();
+        foreach (string fileName in nameRfa)
+        {
+            string[] nameR = fileName.Split('\\');
+            f.FamilyGrid.Rows.Add(new Object[] { false, nameR[nameR.Length - 1] });
+            f.contFamilyList++;
+        }
+        f.Dgv1_remove_family_list();
+        return "true";
+    }
+
+    /// <summary>
+    /// The Replace window's picker: Bound Shared Parameters lists each shared parameter of the
+    /// opened families once per GUID, with its name, data type and GUID.
+    /// </summary>
+    internal string BrowseRfaFiles(Document doc, TelneFen.ReplaceSharedParametersForm f)
+    {
+        if (!OpenFamilyFiles(doc, f.label1, f.Ddoc, "Replace Shared Parameters"))
+            return "false";
+
+        List<string> guids = new List<string>();
+        f.dgv1.Rows.Clear();
+        foreach (Document docWork in docRfa)
+        {
+            foreach (FamilyParameter fp in docWork.FamilyManager.Parameters)
+            {
+                if (fp.IsShared && !guids.Contains(fp.GUID.ToString()))
+                {
+                    guids.Add(fp.GUID.ToString());
+                    add_dgv1_parameters(fp.Definition.Name, fp.Definition.GetDataType().ToString(), fp.GUID.ToString(), f);
+                }
+            }
+        }
+        f.ShowNoBoundWarning();
+        return "true";
+    }
+
+    /// <summary>
+    /// The steps SelectFamilyFiles takes for every window: the dialog starting in the folder kept
+    /// in Resources\rfaPath.txt, the refusal of later-release and unreadable files (which ends the
+    /// pick), and each accepted family opened into docRfa and nameRfa. Returns false when the
+    /// dialog is cancelled.
+    /// </summary>
+    private bool OpenFamilyFiles(Document doc, Label label, Action<Document> ddoc, string title)
+    {
+        FileInfo f1 = new FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
+        string file = Path.Combine(f1.Directory.Parent.FullName + @"\Resources\") + @"rfaPath.txt";
+        string rfaPath = System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file)[0] : null;
+        this.doc = doc;
+        this.application = doc.Application;
+
+        using (OpenFileDialog dlg = new OpenFileDialog())
+        {
+            dlg.Multiselect = true;
+            dlg.InitialDirectory = rfaPath;
+            dlg.Title = "Browse for Revit Family file(s)";
+            dlg.CheckFileExists = true;
+            dlg.CheckPathExists = true;
+            dlg.DefaultExt = "rfa";
+            dlg.Filter = "Revit Family File (*.rfa)|*.rfa|All files (*.*)|*.*";
+            dlg.FilterIndex = 1;
+            dlg.RestoreDirectory = true;
+            if (dlg.ShowDialog() != DialogResult.OK)
+                return false;
+
+            docRfa.Clear();
+            nameRfa.Clear();
+            numFileRfa = dlg.FileNames.Length;
+            foreach (string fileName in dlg.FileNames)
+            {
+                string[] nameP = fileName.Split('\\');
+                try
+                {
+                    if (BasicFileInfo.Extract(fileName).IsSavedInLaterVersion)
+                    {
+                        MessageBox.Show("The rfa file:\n\n" + nameP[nameP.Length - 1] + "\n\nwas saved in a later version of Revit and cannot be retrieved.", title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        break;
+                    }
+                    Document docWork = application.OpenDocumentFile(fileName);
+                    ddoc(docWork);
+                    docRfa.Add(docWork);
+                    nameRfa.Add(fileName);
+                    FileNameRef.fileNameRef = fileName;
+                    nomeFileRfa = fileName;
+                    System.IO.File.WriteAllText(file, Path.GetDirectoryName(fileName) + Environment.NewLine);
+                    label.Text = numFileRfa > 1 ? Path.GetDirectoryName(fileName) + "\\..." : fileName;
+                }
+                catch (Exception e)
+                {
+                    if (e.Message.ToString() == "Failed to extract basic file information.")
+                    {
+                        MessageBox.Show("The rfa file:\n\n" + nameP[nameP.Length - 1] + "\n\nwas saved in a later version of Revit and cannot be retrieved.", title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        break;
+                    }
+                    MessageBox.Show(e.ToString());
+                }
+            }
+        }
+        return true;
     }
 }

@@ -184,4 +184,79 @@ internal class GetTxtFile
         // Sorted by column 1, the parameter name.
         fs.sharedParamGrid.Sort(fs.sharedParamGrid.Columns[1], System.ComponentModel.ListSortDirection.Ascending);
     }
+    /// <summary>
+    /// The Replace window's picker: the steps of SelectTextFile, filling Shared Parameters (dgv2:
+    /// name, data type, group, sorted by name), sharedParam and the group combo; the window has no
+    /// assignment grid.
+    /// </summary>
+    internal string BrowseTxtFile(Document doc, TelneFen.ReplaceSharedParametersForm fs)
+    {
+        this.doc = doc;
+        this.application = doc.Application;
+
+        FileInfo f1 = new FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
+        string file = Path.Combine(f1.Directory.Parent.FullName + @"\Resources\") + @"txtPath.txt";
+        string txtPath = System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file)[0] : null;
+
+        using (OpenFileDialog dlg = new OpenFileDialog())
+        {
+            dlg.InitialDirectory = txtPath;
+            dlg.Title = "Browse for a Shared Parameter file";
+            dlg.CheckFileExists = true;
+            dlg.CheckPathExists = true;
+            dlg.DefaultExt = "txt";
+            dlg.Filter = "Shared Parameter File (*.txt)|*.txt|All files (*.*)|*.*";
+            dlg.FilterIndex = 1;
+            dlg.RestoreDirectory = true;
+            if (dlg.ShowDialog() != DialogResult.OK)
+                return "false";
+
+            this.application.SharedParametersFilename = dlg.FileName;
+            FileNameRef.fileNameRef = dlg.FileName;
+            nomeFileTxt = dlg.FileName;
+            System.IO.File.WriteAllText(file, Path.GetDirectoryName(dlg.FileName) + Environment.NewLine);
+            string fileloaded = "false";
+            if (new FileInfo(dlg.FileName).Length == 0)
+            {
+                MessageBox.Show("The selected file is empty.\n\nPlease select a Shared Parameter file.", "Shared Parameters - Error.", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+            else
+            {
+                try
+                {
+                    DefinitionFile(application.OpenSharedParameterFile());
+                    fs.comboBoxSharedParameters.SelectedIndex = -1;
+                    fs.comboBoxSharedParameters.Items.Clear();
+                    fs.comboBoxSharedParameters.Items.Add("");
+                    fs.dgv2.Rows.Clear();
+                    sharedParam.Clear();
+                    foreach (DefinitionGroup eg in DefinitionFile().Groups)
+                    {
+                        foreach (Definition ep in eg.Definitions)
+                        {
+                            ExternalDefinition ed = ep as ExternalDefinition;
+                            sharedParam.Add(new SharedParam() { Name = ed.Name, GUID = ed.GUID.ToString(), DataType = ed.GetDataType(), Modifiable = ed.UserModifiable, ParamGroup = ed.ParameterGroup });
+                            fs.dgv2.Rows.Add(new Object[] { false, ed.Name, ed.GetDataType().ToString(), eg.Name });
+                        }
+                        fs.comboBoxSharedParameters.Items.Add(eg.Name);
+                    }
+                    fs.dgv2.Sort(fs.dgv2.Columns[1], System.ComponentModel.ListSortDirection.Ascending);
+                    fs.buttonClearFilterSharedParameters.Enabled = true;
+                    fs.textBoxFilterShared.Enabled = true;
+                    fs.comboBoxSharedParameters.Enabled = true;
+                    fs.label2.Text = dlg.FileName;
+                    fileloaded = "true";
+                }
+                catch (Exception)
+                {
+                    MessageBox.Show("The selected file is in the wrong format.\n\nPlease select a Shared Parameter file.", "Shared Parameters - Error.", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+            }
+            if (fs.dgv2.Rows.Count == 0)
+            {
+                fs.label2.Text = "";
+            }
+            return fileloaded;
+        }
+    }
 }

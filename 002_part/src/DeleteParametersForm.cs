@@ -56,7 +56,7 @@ using Button = System.Windows.Forms.Button;
         private Button buttonReset;
         private Button buttonClose;
         private Button buttonHelp;
-        private ProgressBarNew progressBarNew;
+        private TelneFen.ProgressBarNew progressBarNew;
         internal GroupBox groupBoxDeleteParameters;
         private GroupBox groupBoxParameters;
         private GroupBox groupBoxFamilyList;
@@ -73,7 +73,7 @@ using Button = System.Windows.Forms.Button;
         internal List<ExistingSharedParam> existingSharedParam1 = new List<ExistingSharedParam>();
         internal List<ExistingSharedParam> existingSharedParam2 = new List<ExistingSharedParam>();
         internal List<ExistingFamilyParam> existingFamilyParam = new List<ExistingFamilyParam>();
-        internal List<ExistingParamNames> existingParamNames = new List<ExistingParamNames>();
+        internal List<ExistingFamilyParam> existingParamNames = new List<ExistingFamilyParam>();
         internal List<SharedParam> sharedParam1 = new List<SharedParam>();
         internal List<Category> category = new List<Category>();
         internal List<string> newName = new List<string> { };
@@ -95,7 +95,7 @@ using Button = System.Windows.Forms.Button;
 
         private GetRfaFile get_rfa_file = new GetRfaFile();
 
-        List<FamilyDocument> m_s = new List<FamilyDocument>();
+        List<DocumentRecord> m_s = new List<DocumentRecord>();
 
         private UIApplication uiApp;
         private UIDocument uiDoc;
@@ -514,7 +514,7 @@ using Button = System.Windows.Forms.Button;
         /// get_rfa_file. It then rebuilds the parameter grid from the documents that remain. A name
         /// that appears in several files is listed once, with the type of its first occurrence.
         /// </summary>
-        private void Dgv1_remove_family_list()
+        internal void Dgv1_remove_family_list()
         {
             existingSharedParam2.Clear();
             List<string> usedParamNames = new List<string>();
@@ -1801,7 +1801,7 @@ using Button = System.Windows.Forms.Button;
         {
             this.FamilyGrid.Enabled = false;
             // The family grid is disabled during the call so clicks on it are ignored.
-            this.get_rfa_file.c(this.doc, this);
+            this.get_rfa_file.BrowseRfaFiles(this.doc, this);
             this.FamilyGrid.Enabled = true;
         }
 
@@ -2288,7 +2288,7 @@ using Button = System.Windows.Forms.Button;
             this.buttonReset = new System.Windows.Forms.Button();
             this.buttonClose = new System.Windows.Forms.Button();
             this.buttonHelp = new System.Windows.Forms.Button();
-            this.progressBarNew = new SelmeTia.ProgressBarNew();
+            this.progressBarNew = new TelneFen.ProgressBarNew();
             this.groupBoxParameters = new System.Windows.Forms.GroupBox();
             this.SharedParamGrid = new System.Windows.Forms.DataGridView();
             this.dgvCheckBoxCol2 = new System.Windows.Forms.DataGridViewCheckBoxColumn();

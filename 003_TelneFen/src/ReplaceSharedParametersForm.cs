@@ -46,13 +46,13 @@ namespace TelneFen
         internal List<ExistingSharedParam> existingSharedParam1 = new List<ExistingSharedParam>();
         internal List<ExistingSharedParam> existingSharedParam2 = new List<ExistingSharedParam>();
         internal List<ExistingFamilyParam> existingFamilyParam = new List<ExistingFamilyParam>();
-        internal List<ExistingParamNames> existingParamNames = new List<ExistingParamNames>();
+        internal List<ExistingFamilyParam> existingParamNames = new List<ExistingFamilyParam>();
         internal List<Autodesk.Revit.DB.Category> category = new List<Autodesk.Revit.DB.Category>();
         internal List<string> newName = new List<string>();
         Autodesk.Revit.DB.ParameterType parameterType;
         GetTxtFile get_txt_file = new GetTxtFile();
         GetRfaFile get_rfa_file = new GetRfaFile();
-        List<NameHolder> m_s = new List<NameHolder>();
+        List<ExistingFamilyParam> m_s = new List<ExistingFamilyParam>();
         internal int initialCount = 2;
         internal int hiddenSharedRowCount, hiddenBoundRowCount, progressStep = 0;
         private int matchCount, stepOffset;
@@ -598,7 +598,7 @@ namespace TelneFen
         {
             foreach (DataGridViewRow r in dgv1.Rows)
             {
-                existingParamNames.Add(new ExistingParamNames
+                existingParamNames.Add(new ExistingFamilyParam
                 {
                     Name = r.Cells[1].Value.ToString()
                 });
