@@ -290,6 +290,7 @@ internal class GetRfaFile
     {
         f.familyListGrid.Rows.Add(new Object[] { false, name });
     }
+
     /// <summary>
     /// The Delete window's picker: one Family list row per opened file, then the Parameters grid is
     /// rebuilt from the opened documents by the window itself.

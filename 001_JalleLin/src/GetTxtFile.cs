@@ -184,6 +184,7 @@ internal class GetTxtFile
         // Sorted by column 1, the parameter name.
         fs.sharedParamGrid.Sort(fs.sharedParamGrid.Columns[1], System.ComponentModel.ListSortDirection.Ascending);
     }
+
     /// <summary>
     /// The Replace window's picker: the steps of SelectTextFile, filling Shared Parameters (dgv2:
     /// name, data type, group, sorted by name), sharedParam and the group combo; the window has no
