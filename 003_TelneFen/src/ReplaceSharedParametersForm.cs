@@ -471,8 +471,8 @@ namespace TelneFen
         /// type showed before the write. Conversion depends on the storage type. Strings for
         /// doubles go through SetValueString, so they are read in the parameter's display units.
         /// Numbers go through Set, so they are taken as internal units. Text for an ElementId must
-        /// be an integer id. A Yes/No parameter is set to 0 only for the exact text "False"; any
-        /// other value, including "0", sets 1. A storage type not listed leaves the parameter
+        /// be an integer id. A Yes/No parameter is set to 0 for the text "False" or "0" (the value read
+        /// back from a type); any other value sets 1. A storage type not listed leaves the parameter
         /// untouched.
         /// </summary>
         private static string Get_shared_parameter_value(Autodesk.Revit.DB.FamilyManager familyMgr, Autodesk.Revit.DB.FamilyType currentType, Autodesk.Revit.DB.FamilyParameter paramToSet, Autodesk.Revit.DB.Document document, object value)
@@ -514,7 +514,7 @@ namespace TelneFen
                     {
                         if (ParameterType.YesNo == paramToSet.Definition.ParameterType)
                         {
-                            if (value.ToString() == "False") {
+                            if (value.ToString() == "False" || value.ToString() == "0") {
                                 familyMgr.Set(paramToSet, 0);
                             } else {
                               familyMgr.Set(paramToSet, 1);
