@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using static Autodesk.Revit.DB.DisplayUnitType;
+using ST = Autodesk.Revit.DB.StorageType;
 
 namespace Autodesk.Revit.DB
 {
@@ -35,29 +37,27 @@ namespace Autodesk.Revit.DB
         public override string ToString() => TypeId;
         public override bool Equals(object o) => o is ForgeTypeId f && f.TypeId == TypeId;
         public override int GetHashCode() => TypeId.GetHashCode();
-        public static bool operator ==(ForgeTypeId a, ForgeTypeId b) => a is null ? b is null : a.Equals(b);
-        public static bool operator !=(ForgeTypeId a, ForgeTypeId b) => !(a == b);
     }
 
     /// <summary>One row per data type: enum member, shared-parameter file word, type id, storage, default display unit.</summary>
     internal sealed class Spec
     {
         public ParameterType Type; public string Word, TypeId; public StorageType Storage; public DisplayUnitType Unit;
-        static Spec S(ParameterType t, string w, string id, StorageType s, DisplayUnitType u = DisplayUnitType.DUT_UNDEFINED)
-            => new Spec { Type = t, Word = w, TypeId = id, Storage = s, Unit = u };
+        static Spec S(ParameterType t, string id, StorageType s, DisplayUnitType u = DisplayUnitType.DUT_UNDEFINED)
+            => new Spec { Type = t, Word = t.ToString().ToUpperInvariant(), TypeId = "autodesk.spec" + id, Storage = s, Unit = u };
         static readonly Spec[] All =
         {
-            S(ParameterType.Text, "TEXT", "autodesk.spec:spec.string-2.0.0", StorageType.String),
-            S(ParameterType.Integer, "INTEGER", "autodesk.spec:spec.int64-2.0.0", StorageType.Integer),
-            S(ParameterType.Number, "NUMBER", "autodesk.spec:spec.double-2.0.0", StorageType.Double, DisplayUnitType.DUT_GENERAL),
-            S(ParameterType.Length, "LENGTH", "autodesk.spec.aec:length-2.0.0", StorageType.Double, DisplayUnitType.DUT_MILLIMETERS),
-            S(ParameterType.Area, "AREA", "autodesk.spec.aec:area-2.0.0", StorageType.Double, DisplayUnitType.DUT_SQUARE_METERS),
-            S(ParameterType.Volume, "VOLUME", "autodesk.spec.aec:volume-2.0.0", StorageType.Double, DisplayUnitType.DUT_CUBIC_METERS),
-            S(ParameterType.Angle, "ANGLE", "autodesk.spec.aec:angle-2.0.0", StorageType.Double, DisplayUnitType.DUT_DECIMAL_DEGREES),
-            S(ParameterType.URL, "URL", "autodesk.spec.string:url-2.0.0", StorageType.String),
-            S(ParameterType.Material, "MATERIAL", "autodesk.spec.reference:material-2.0.0", StorageType.ElementId),
-            S(ParameterType.YesNo, "YESNO", "autodesk.spec:spec.bool-1.0.0", StorageType.Integer),
-            S(ParameterType.FamilyType, "FAMILYTYPE", "autodesk.spec.reference:familytype-1.0.0", StorageType.ElementId),
+            S(ParameterType.Text, ":spec.string-2.0.0", ST.String),
+            S(ParameterType.Integer, ":spec.int64-2.0.0", ST.Integer),
+            S(ParameterType.Number, ":spec.double-2.0.0", ST.Double, DUT_GENERAL),
+            S(ParameterType.Length, ".aec:length-2.0.0", ST.Double, DUT_MILLIMETERS),
+            S(ParameterType.Area, ".aec:area-2.0.0", ST.Double, DUT_SQUARE_METERS),
+            S(ParameterType.Volume, ".aec:volume-2.0.0", ST.Double, DUT_CUBIC_METERS),
+            S(ParameterType.Angle, ".aec:angle-2.0.0", ST.Double, DUT_DECIMAL_DEGREES),
+            S(ParameterType.URL, ".string:url-2.0.0", ST.String),
+            S(ParameterType.Material, ".reference:material-2.0.0", ST.ElementId),
+            S(ParameterType.YesNo, ":spec.bool-1.0.0", ST.Integer),
+            S(ParameterType.FamilyType, ".reference:familytype-1.0.0", ST.ElementId),
         };
         public static Spec Of(ParameterType t) => All.FirstOrDefault(s => s.Type == t) ?? throw new ArgumentException("Unsupported parameter type " + t);
         public static Spec OfWord(string w) => All.FirstOrDefault(s => s.Word == w || s.TypeId == w);
@@ -68,15 +68,15 @@ namespace Autodesk.Revit.DB
         // factor: display units per internal unit (feet, square feet, cubic feet, radians)
         static readonly Dictionary<DisplayUnitType, (double f, string[] sym)> units = new Dictionary<DisplayUnitType, (double, string[])>
         {
-            [DisplayUnitType.DUT_GENERAL] = (1, new string[0]),
-            [DisplayUnitType.DUT_MILLIMETERS] = (304.8, new[] { "mm" }),
-            [DisplayUnitType.DUT_CENTIMETERS] = (30.48, new[] { "cm" }),
-            [DisplayUnitType.DUT_METERS] = (0.3048, new[] { "m" }),
-            [DisplayUnitType.DUT_DECIMAL_FEET] = (1, new[] { "ft", "'" }),
-            [DisplayUnitType.DUT_DECIMAL_INCHES] = (12, new[] { "in", "\"" }),
-            [DisplayUnitType.DUT_SQUARE_METERS] = (0.09290304, new[] { "m²", "m2" }),
-            [DisplayUnitType.DUT_CUBIC_METERS] = (0.028316846592, new[] { "m³", "m3" }),
-            [DisplayUnitType.DUT_DECIMAL_DEGREES] = (180 / Math.PI, new[] { "°", "deg" }),
+            [DUT_GENERAL] = (1, new string[0]),
+            [DUT_MILLIMETERS] = (304.8, new[] { "mm" }),
+            [DUT_CENTIMETERS] = (30.48, new[] { "cm" }),
+            [DUT_METERS] = (0.3048, new[] { "m" }),
+            [DUT_DECIMAL_FEET] = (1, new[] { "ft", "'" }),
+            [DUT_DECIMAL_INCHES] = (12, new[] { "in", "\"" }),
+            [DUT_SQUARE_METERS] = (0.09290304, new[] { "m²", "m2" }),
+            [DUT_CUBIC_METERS] = (0.028316846592, new[] { "m³", "m3" }),
+            [DUT_DECIMAL_DEGREES] = (180 / Math.PI, new[] { "°", "deg" }),
         };
 
         static double Factor(DisplayUnitType u) =>
@@ -85,7 +85,7 @@ namespace Autodesk.Revit.DB
         public static double ConvertFromInternalUnits(double value, DisplayUnitType displayUnit) => value * Factor(displayUnit);
         internal static double ConvertToInternalUnits(double value, DisplayUnitType displayUnit) => value / Factor(displayUnit);
 
-        static bool IsLength(DisplayUnitType u) => u >= DisplayUnitType.DUT_METERS && u <= DisplayUnitType.DUT_DECIMAL_INCHES;
+        static bool IsLength(DisplayUnitType u) => u >= DUT_METERS && u <= DUT_DECIMAL_INCHES;
 
         /// <summary>Parses "300", "300 mm", "0.3m", "1'": a bare number is in the display unit.</summary>
         internal static double Parse(string text, DisplayUnitType displayUnit)
@@ -160,7 +160,7 @@ namespace Autodesk.Revit.DB
         public IEnumerator<Element> GetEnumerator()
         {
             if (filters.Count == 0)
-                throw new InvalidOperationException("The collector does not have a filter applied. Extraction or iteration of elements is not permitted without a filter.");
+                throw new InvalidOperationException("The collector has no filter applied.");
             return doc.Elements.Where(e => filters.All(f => f(e))).ToList().GetEnumerator();
         }
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -185,7 +185,7 @@ namespace Autodesk.Revit.DB
         {
             if (string.IsNullOrEmpty(transactionName)) throw new InvalidOperationException("The transaction has no name.");
             if (status == TransactionStatus.Started) throw new InvalidOperationException("The transaction has already been started.");
-            if (doc.OpenTransaction != null) throw new InvalidOperationException("Starting a new transaction is not permitted. Another transaction is already open in the document.");
+            if (doc.OpenTransaction != null) throw new InvalidOperationException("Another transaction is already open in the document.");
             name = transactionName;
             snapshot = doc.Write();
             doc.OpenTransaction = this;
@@ -199,7 +199,9 @@ namespace Autodesk.Revit.DB
         public TransactionStatus RollBack()
         {
             End();
+            string current = doc.Current?.Name;
             doc.Read(snapshot.ToArray());
+            doc.Current = doc.Types.FirstOrDefault(t => t.Name == current) ?? doc.Current;
             return status = TransactionStatus.RolledBack;
         }
         void End()

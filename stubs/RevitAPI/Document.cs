@@ -40,7 +40,7 @@ namespace Autodesk.Revit.DB
             PathName = Path.GetFullPath(path);
             string[] lines = File.ReadAllLines(PathName);
             if (int.Parse(ReadRelease(lines)) > int.Parse(app.VersionNumber))
-                throw new InvalidOperationException("The file was saved in a later version of Revit: " + PathName);
+                throw new InvalidOperationException("The file was saved in a later release: " + PathName);
             Read(lines);
         }
 
@@ -78,7 +78,7 @@ namespace Autodesk.Revit.DB
         public void Save()
         {
             if (Closed) throw new InvalidOperationException("The document is closed.");
-            if (OpenTransaction != null) throw new InvalidOperationException("The document is currently modifiable! Close the transaction before saving.");
+            if (OpenTransaction != null) throw new InvalidOperationException("The document has an open transaction; it cannot be saved.");
             Release = App.VersionNumber;
             File.WriteAllLines(PathName, Write());
             Modified = false;
