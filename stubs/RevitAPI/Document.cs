@@ -1,19 +1,16 @@
 // Stand-in for the host's (Revit's) API, written for this project; not the real Autodesk API.
 //
-// STAND-IN DOCUMENT FORMAT (.rfa family, .rvt/.rte project): plain UTF-8 text, one item a line.
-// Blank lines and lines starting with '#' are ignored. Fields are separated by '|' and trimmed.
-//   document: family                     first item; "family" or "project"
-//   release: 2024                        the release the file was saved in (Save writes the running one)
-//   category: Lighting Fixtures          family category (families only)
-//   type: 600x600                        a family type; the first is the current type; empty name = " "
-//   param: id | name | guid or none | ParameterType | StorageType | BuiltInParameterGroup | instance or type
-//          | modifiable or locked | DisplayUnitType or - | formula (rest of line; empty = none)
-//          built-in parameters have negative ids, user parameters positive ones
-//   value: type name | parameter name | value
-//          Double: internal units (feet, ft², ft³, radians) or a number with a unit ("600 mm");
-//          Integer (Yes/No: 1 or 0) and ElementId: an integer; String: the rest of the line
-//   element: id | class | name [| category name] [| template]
-//          class is Family, FamilySymbol, FamilyInstance, Material or View3D (FamilySymbol is an element type)
+// STAND-IN DOCUMENT FORMAT (.rfa family, .rvt/.rte project; see stubs/FORMAT.md): UTF-8 text, one item a line,
+// '#' lines and blank lines ignored, fields separated by '|' and trimmed:
+//   document: family|project           first item
+//   release: 2024                      second item; Save writes the running release
+//   category: Lighting Fixtures        family category
+//   type: DL-100                       a family type; the first is current after opening; empty name = " "
+//   param: id | name | guid|none | ParameterType | StorageType | BuiltInParameterGroup | instance|type
+//          | modifiable|locked | DisplayUnitType|- | formula (rest of line, empty = none); built-in ids < 0
+//   value: type | parameter name | value   Double: internal units (feet...) or "600 mm"; Integer, ElementId:
+//          an integer (Yes/No 1|0); String: the rest of the line
+//   element: id | Family|FamilySymbol|FamilyInstance|Material|View3D | name [| category] [| template]
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -52,14 +52,11 @@ namespace Autodesk.Revit.DB
         internal FamilyType(string name) { Name = name; }
         public string Name { get; }
 
-        T? Get<T>(FamilyParameter p, StorageType s) where T : struct
-            => p.Storage == s && Values.TryGetValue(p.Id.IntegerValue, out object v) ? (T)v : (T?)null;
-        public double? AsDouble(FamilyParameter familyParameter) => Get<double>(familyParameter, StorageType.Double);
-        public int? AsInteger(FamilyParameter familyParameter) => Get<int>(familyParameter, StorageType.Integer);
-        public string AsString(FamilyParameter familyParameter)
-            => familyParameter.Storage == StorageType.String && Values.TryGetValue(familyParameter.Id.IntegerValue, out object v) ? (string)v : null;
-        public ElementId AsElementId(FamilyParameter familyParameter)
-            => familyParameter.Storage == StorageType.ElementId && Values.TryGetValue(familyParameter.Id.IntegerValue, out object v) ? (ElementId)v : null;
+        object Get(FamilyParameter p, StorageType s) => p.Storage == s && Values.TryGetValue(p.Id.IntegerValue, out object v) ? v : null;
+        public double? AsDouble(FamilyParameter familyParameter) => (double?)Get(familyParameter, StorageType.Double);
+        public int? AsInteger(FamilyParameter familyParameter) => (int?)Get(familyParameter, StorageType.Integer);
+        public string AsString(FamilyParameter familyParameter) => (string)Get(familyParameter, StorageType.String);
+        public ElementId AsElementId(FamilyParameter familyParameter) => (ElementId)Get(familyParameter, StorageType.ElementId);
 
         /// <summary>The value as shown to the user: doubles in the parameter's display unit, rounded, without a unit symbol.</summary>
         public string AsValueString(FamilyParameter familyParameter)

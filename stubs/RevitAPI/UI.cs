@@ -111,7 +111,6 @@ namespace Autodesk.Revit.UI
         public RibbonPanel CreateRibbonPanel(string tabName, string panelName)
         {
             var panels = tabs.TryGetValue(tabName ?? "", out var p) ? p : throw new ArgumentException("The tab " + tabName + " does not exist.");
-            if (panels.Any(x => x.Name == panelName)) throw new ArgumentException("The panel " + panelName + " already exists.");
             var panel = new RibbonPanel(panelName);
             panels.Add(panel);
             return panel;
@@ -127,9 +126,7 @@ namespace Autodesk.Revit.UI
         public void AddSeparator() { }
         public RibbonItem AddItem(RibbonItemData itemData)
         {
-            if (items.Any(i => i.Name == itemData.Name)) throw new ArgumentException("An item named " + itemData.Name + " is already on the panel.");
-            var b = (PushButtonData)itemData;
-            var item = new PushButton(b);
+            var item = new PushButton((PushButtonData)itemData);
             items.Add(item);
             return item;
         }

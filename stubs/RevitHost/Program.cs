@@ -16,7 +16,10 @@ namespace RevitHost
                 Console.Error.WriteLine("Usage: RevitHost <command class> [document]");
                 return 2;
             }
-            Result result = Run(args[0], args.Length > 1 ? args[1] : null, out string message);
+            Result result;
+            string message;
+            try { result = Run(args[0], args.Length > 1 ? args[1] : null, out message); }
+            catch (Exception e) { Console.Error.WriteLine("Error: " + e.Message); return 1; }
             Console.WriteLine("Result: " + result);
             Console.WriteLine("Message: " + message);
             return result == Result.Succeeded ? 0 : 1;
