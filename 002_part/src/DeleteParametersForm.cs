@@ -524,7 +524,7 @@ using Button = System.Windows.Forms.Button;
 
             SharedParamGrid.Rows.Clear();
 
-            foreach (DataGridViewRow dataGridViewRow1 in (IEnumerable)this.FamilyGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow1 in this.FamilyGrid.Rows.Cast<DataGridViewRow>().ToList())
             {
                 if (dataGridViewRow1.Cells[0].Value != null)
                 {
@@ -533,8 +533,7 @@ using Button = System.Windows.Forms.Button;
                     {
 
                         string file_name_value = FamilyGrid.CurrentRow.Cells[1].Value.ToString();
-                        // Removing a row while a foreach runs over the same Rows collection
-                        // changes the collection being enumerated.
+                        // The loop runs over a copy of Rows, so removing the row here is safe.
                         this.FamilyGrid.Rows.RemoveAt(dataGridViewRow1.Index);
                         this.contFamilyList--;
 

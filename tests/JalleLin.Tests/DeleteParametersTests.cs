@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.UI;
+using Xunit;
+
+namespace JalleLin.Tests
+{
+    public class DeleteParametersTests
+    {
+        static int Row(DataGridView grid, string name)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[1].Value.ToString().EndsWith(name)).Index;
+        }
+
+        static List<string> Names(DataGridView grid, bool visibleOnly = false)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible || !visibleOnly).Select(r => r.Cells[1].Value.ToString()).ToList();
+        }
+
+        [Fact]
+        public void Delete_removes_the_ticked_parameters_from_every_family_and_logs_each()
+        {
+            string dir = Session.Samples();
+            string downlight = Path.Combine(dir, "Downlight.rfa"), pendant = Path.Combine(dir, "Pendant.rfa");
+            List<string> listed = null;
+            int familyRowsAfter = -1;
+            User user = new User().Pick(downlight, pendant)
+                .Then(f => User.Click(f, "buttonOpenRfaFileDialog"))
+                .Then(f =>
+                {
+                    DeleteParametersForm window = (DeleteParametersForm)f;
+                    listed = Names(window.SharedParamGrid);
+                    User.Tick(window.SharedParamGrid, Row(window.SharedParamGrid, "Lamp Type"));
+                    User.Tick(window.SharedParamGrid, Row(window.SharedParamGrid, "Lamp Count"));
+                    User.Click(f, "buttonDeleteParameters");
+                })
+                .Then(f => familyRowsAfter = ((DeleteParametersForm)f).FamilyGrid.Rows.Count);
+
+            Assert.Equal(Result.Succeeded, Session.Run("SelmeTia.Command", Path.Combine(dir, "Project.rvt"), user, out string message));
+            Assert.Equal(listed.OrderBy(n => n).ToList(), listed);
+            Assert.Contains("Suspension Length", listed);
+            Assert.Contains("Trim Depth", listed);
+            Assert.DoesNotContain("Description", listed);
+
+            string log = Directory.GetFiles(dir, "DeleteParameters_Log_*.txt").Single();
+            Assert.Equal("Process Completed\n\nCheck Log File: " + Path.GetFileName(log) + "\n\nin Folder: " + dir, Assert.Single(user.Messages));
+            Assert.DoesNotContain("| Lamp Type |", File.ReadAllText(downlight));
+            Assert.DoesNotContain("| Lamp Count |", File.ReadAllText(downlight));
+            Assert.DoesNotContain("| Lamp Type |", File.ReadAllText(pendant));
+            Assert.Contains("| Suspension Length |", File.ReadAllText(pendant));
+            string[] lines = File.ReadAllLines(log).Select(l => string.Join(" ", l.Split(new[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries))).Where(l => l != "").ToArray();
+            Assert.Equal(new[]
+            {
+                "Processing of " + downlight, "Parameter <Lamp Count> successfully deleted", "Parameter <Lamp Type> successfully deleted",
+                "Processing of " + pendant, "Parameter <Lamp Count> was not found", "Parameter <Lamp Type> successfully deleted",
+            }, lines.Skip(2));
+            Assert.Equal(0, familyRowsAfter);
+        }
+
+        [Fact]
+        public void Remove_drops_the_ticked_family_and_rebuilds_the_parameter_list()
+        {
+            string dir = Session.Samples();
+            List<string> families = null, parameters = null;
+            int documents = -1;
+            User user = new User().Pick(Path.Combine(dir, "Downlight.rfa"), Path.Combine(dir, "WallLight.rfa"))
+                .Then(f => User.Click(f, "buttonOpenRfaFileDialog"))
+                .Then(f =>
+                {
+                    DeleteParametersForm window = (DeleteParametersForm)f;
+                    User.Tick(window.FamilyGrid, Row(window.FamilyGrid, "WallLight.rfa"));
+                    User.Click(f, "buttonFamilyListRemove");
+                    families = Names(window.FamilyGrid);
+                    parameters = Names(window.SharedParamGrid);
+                    documents = ((GetRfaFile)User.Field(window, "get_rfa_file")).docRfa.Count;
+                });
+
+            Assert.Equal(Result.Succeeded, Session.Run("SelmeTia.Command", Path.Combine(dir, "Project.rvt"), user, out string message));
+            Assert.Equal(new[] { Path.Combine(dir, "Downlight.rfa") }, families);
+            Assert.Equal(1, documents);
+            Assert.Contains("Diameter", parameters);
+            Assert.DoesNotContain("Projection", parameters);
+            Assert.DoesNotContain("Width", parameters);
+        }
+
+        [Fact]
+        public void The_filter_hides_names_without_its_text_and_clear_filter_shows_them()
+        {
+            string dir = Session.Samples();
+            List<string> filtered = null, cleared = null, all = null;
+            User user = new User().Pick(Path.Combine(dir, "Downlight.rfa"))
+                .Then(f => User.Click(f, "buttonOpenRfaFileDialog"))
+                .Then(f =>
+                {
+                    DeleteParametersForm window = (DeleteParametersForm)f;
+                    all = Names(window.SharedParamGrid);
+                    window.textBoxFilterShared.Text = "lamp";
+                    filtered = Names(window.SharedParamGrid, true);
+                    User.Click(f, "buttonClearFilterParameters");
+                    cleared = Names(window.SharedParamGrid, true);
+                });
+
+            Assert.Equal(Result.Succeeded, Session.Run("SelmeTia.Command", Path.Combine(dir, "Project.rvt"), user, out string message));
+            Assert.Equal(new[] { "Lamp Count", "Lamp Type" }, filtered);
+            Assert.Equal(all, cleared);
+        }
+    }
+}
