@@ -668,7 +668,7 @@ namespace TelneFen
         /// </summary>
         private void Dgv3_remove_match_param_names()
         {
-            foreach (DataGridViewRow r1 in dgv3.Rows)
+            foreach (DataGridViewRow r1 in dgv3.Rows.Cast<DataGridViewRow>().ToList())
             {
                 if (r1.Cells[0].Value != null)
                 {
@@ -680,8 +680,7 @@ namespace TelneFen
                         string currentRows1 = dgv3.CurrentRow.Cells[2].Value.ToString();
                         string currentRows2 = dgv3.CurrentRow.Cells[3].Value.ToString();
 
-                        // Removing a row changes the indexes of the rows after it while the
-                        // collection is still being enumerated.
+                        // The loop runs over a copy of Rows, so removing the row here is safe.
                         dgv3.Rows.RemoveAt(r1.Index);
                         contMatchParameters--;
 
