@@ -22,6 +22,8 @@ namespace RevitHost
             catch (Exception e) { Console.Error.WriteLine("Error: " + e.Message); return 1; }
             Console.WriteLine("Result: " + result);
             Console.WriteLine("Message: " + message);
+            // The host goes on running after a command; a moment lets work the command queued finish.
+            System.Threading.Thread.Sleep(1000);
             return result == Result.Succeeded ? 0 : 1;
         }
 
