@@ -10,11 +10,6 @@ namespace JalleLin.Tests
 {
     public class AddSharedParametersTests
     {
-        static List<string> Column(DataGridView grid, int column)
-        {
-            return grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[column].Value.ToString()).ToList();
-        }
-
         [Fact]
         public void Command_opens_the_window_and_get_txt_file_lists_the_shared_parameters()
         {
@@ -28,8 +23,8 @@ namespace JalleLin.Tests
                 .Then(f =>
                 {
                     AddSharedParametersForm window = (AddSharedParametersForm)f;
-                    names = Column(window.sharedParamGrid, 1);
-                    groups = Column(window.sharedParamGrid, 3);
+                    names = User.Column(window.sharedParamGrid, 1);
+                    groups = User.Column(window.sharedParamGrid, 3);
                     combo = window.comboBoxSharedParameters.Items.Cast<string>().ToList();
                     label2 = window.label2.Text;
                     assignmentRows = window.groupAssignmentGrid.Rows.Count;

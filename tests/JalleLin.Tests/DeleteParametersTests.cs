@@ -9,16 +9,6 @@ namespace JalleLin.Tests
 {
     public class DeleteParametersTests
     {
-        static int Row(DataGridView grid, string name)
-        {
-            return grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[1].Value.ToString().EndsWith(name)).Index;
-        }
-
-        static List<string> Names(DataGridView grid, bool visibleOnly = false)
-        {
-            return grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible || !visibleOnly).Select(r => r.Cells[1].Value.ToString()).ToList();
-        }
-
         [Fact]
         public void Delete_removes_the_ticked_parameters_from_every_family_and_logs_each()
         {
@@ -31,9 +21,9 @@ namespace JalleLin.Tests
                 .Then(f =>
                 {
                     DeleteParametersForm window = (DeleteParametersForm)f;
-                    listed = Names(window.SharedParamGrid);
-                    User.Tick(window.SharedParamGrid, Row(window.SharedParamGrid, "Lamp Type"));
-                    User.Tick(window.SharedParamGrid, Row(window.SharedParamGrid, "Lamp Count"));
+                    listed = User.Column(window.SharedParamGrid, 1);
+                    User.Tick(window.SharedParamGrid, User.Row(window.SharedParamGrid, "Lamp Type"));
+                    User.Tick(window.SharedParamGrid, User.Row(window.SharedParamGrid, "Lamp Count"));
                     User.Click(f, "buttonDeleteParameters");
                 })
                 .Then(f => familyRowsAfter = ((DeleteParametersForm)f).FamilyGrid.Rows.Count);
@@ -70,10 +60,10 @@ namespace JalleLin.Tests
                 .Then(f =>
                 {
                     DeleteParametersForm window = (DeleteParametersForm)f;
-                    User.Tick(window.FamilyGrid, Row(window.FamilyGrid, "WallLight.rfa"));
+                    User.Tick(window.FamilyGrid, User.Row(window.FamilyGrid, "WallLight.rfa"));
                     User.Click(f, "buttonFamilyListRemove");
-                    families = Names(window.FamilyGrid);
-                    parameters = Names(window.SharedParamGrid);
+                    families = User.Column(window.FamilyGrid, 1);
+                    parameters = User.Column(window.SharedParamGrid, 1);
                     documents = ((GetRfaFile)User.Field(window, "get_rfa_file")).docRfa.Count;
                 });
 
@@ -95,11 +85,11 @@ namespace JalleLin.Tests
                 .Then(f =>
                 {
                     DeleteParametersForm window = (DeleteParametersForm)f;
-                    all = Names(window.SharedParamGrid);
+                    all = User.Column(window.SharedParamGrid, 1);
                     window.textBoxFilterShared.Text = "lamp";
-                    filtered = Names(window.SharedParamGrid, true);
+                    filtered = User.Column(window.SharedParamGrid, 1, true);
                     User.Click(f, "buttonClearFilterParameters");
-                    cleared = Names(window.SharedParamGrid, true);
+                    cleared = User.Column(window.SharedParamGrid, 1, true);
                 });
 
             Assert.Equal(Result.Succeeded, Session.Run("SelmeTia.Command", Path.Combine(dir, "Project.rvt"), user, out string message));

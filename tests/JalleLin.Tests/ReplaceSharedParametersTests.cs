@@ -13,11 +13,6 @@ namespace JalleLin.Tests
 {
     public class ReplaceSharedParametersTests
     {
-        static int Row(DataGridView grid, string name)
-        {
-            return grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[1].Value.ToString() == name).Index;
-        }
-
         /// <summary>Picks the families and the sample shared-parameter file through the window's two buttons.</summary>
         static User Load(string dir, params string[] families)
         {
@@ -30,8 +25,8 @@ namespace JalleLin.Tests
         static void Match(Form f, string bound, string shared)
         {
             ReplaceSharedParametersForm window = (ReplaceSharedParametersForm)f;
-            User.Tick(window.dgv1, Row(window.dgv1, bound));
-            User.Tick(window.dgv2, Row(window.dgv2, shared));
+            User.Tick(window.dgv1, User.Row(window.dgv1, bound));
+            User.Tick(window.dgv2, User.Row(window.dgv2, shared));
             User.Click(f, "buttonMatchParameters");
         }
 
@@ -127,15 +122,15 @@ namespace JalleLin.Tests
                 .Then(f =>
                 {
                     ReplaceSharedParametersForm window = (ReplaceSharedParametersForm)f;
-                    boundType = window.dgv1.Rows[Row(window.dgv1, "Diameter")].Cells[2].Value.ToString();
-                    sharedType = window.dgv2.Rows[Row(window.dgv2, "Projection")].Cells[2].Value.ToString();
+                    boundType = window.dgv1.Rows[User.Row(window.dgv1, "Diameter")].Cells[2].Value.ToString();
+                    sharedType = window.dgv2.Rows[User.Row(window.dgv2, "Projection")].Cells[2].Value.ToString();
                     Match(f, "Diameter", "Projection");
-                    boundMatched = window.dgv1.Rows[Row(window.dgv1, "Diameter")].Cells[2].Value.ToString();
+                    boundMatched = window.dgv1.Rows[User.Row(window.dgv1, "Diameter")].Cells[2].Value.ToString();
                     User.Tick(window.dgv3, 0);
                     User.Click(f, "buttonUnmatchParameters");
                     matchedAfter = window.dgv3.Rows.Count;
-                    boundAfter = window.dgv1.Rows[Row(window.dgv1, "Diameter")].Cells[2].Value.ToString();
-                    sharedAfter = window.dgv2.Rows[Row(window.dgv2, "Projection")].Cells[2].Value.ToString();
+                    boundAfter = window.dgv1.Rows[User.Row(window.dgv1, "Diameter")].Cells[2].Value.ToString();
+                    sharedAfter = window.dgv2.Rows[User.Row(window.dgv2, "Projection")].Cells[2].Value.ToString();
                 });
 
             Assert.Equal(Result.Succeeded, Session.Run("TelneFen.Command", Path.Combine(dir, "Project.rvt"), user, out string message));

@@ -113,6 +113,18 @@ namespace JalleLin.Tests
             ((Button)Field(form, buttonField)).PerformClick();
         }
 
+        /// <summary>The texts of a grid's column, of all rows or of the visible ones.</summary>
+        public static List<string> Column(DataGridView grid, int column, bool visibleOnly = false)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible || !visibleOnly).Select(r => r.Cells[column].Value.ToString()).ToList();
+        }
+
+        /// <summary>The index of the row named in column 1 (a file's row by its name).</summary>
+        public static int Row(DataGridView grid, string name)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[1].Value.ToString() == name || r.Cells[1].Value.ToString().EndsWith("/" + name)).Index;
+        }
+
         /// <summary>Ticks or unticks a grid's check box as a click on it does: the cell becomes current, then the grid reports the click.</summary>
         public static void Tick(DataGridView grid, int row)
         {
