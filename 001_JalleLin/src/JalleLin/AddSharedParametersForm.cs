@@ -12,7 +12,6 @@ namespace JalleLin
     /// </summary>
     class AddSharedParametersForm : System.Windows.Forms.Form
     {
-        private UIApplication uiApp;
         private Document doc;
         private GetRfaFile get_rfa_file = new GetRfaFile();
         private GetTxtFile get_txt_file = new GetTxtFile();
@@ -41,8 +40,7 @@ namespace JalleLin
         /// </summary>
         public AddSharedParametersForm(ExternalCommandData commandData) : this()
         {
-            uiApp = commandData.Application;
-            doc = uiApp.ActiveUIDocument.Document;
+            doc = commandData.Application.ActiveUIDocument.Document;
         }
 
         public void Ddoc(Document A_doc)
