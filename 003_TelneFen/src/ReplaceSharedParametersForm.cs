@@ -1149,7 +1149,7 @@ namespace TelneFen
         }
 
         /// <summary>
-        /// Builds existingSharedParam1 for the family now in doc. It makes one entry for each
+        /// Builds existingSharedParam1 for the family now in doc. It makes one entry per type for each
         /// shared family parameter whose name equals dgv3 column 1, provided column 2 of that dgv3
         /// row names a definition in the loaded text file. Each entry keeps the old parameter's
         /// element id, data type, group, formula and binding, but takes the new name and the new
@@ -1162,9 +1162,9 @@ namespace TelneFen
             // not applied to this one.
             existingSharedParam1.Clear();
             familyMgr = doc.FamilyManager;
-            // The value is read only for the family's current type. Set_shared_parameter_value
-            // later writes this single value into every named type.
-            FamilyType currentType = familyMgr.CurrentType;
+            // One entry is made per type, with that type's own value and name (FamilyName), so
+            // Set_shared_parameter_value can write each type's value back into that type.
+            foreach (FamilyType currentType in familyMgr.Types)
             foreach (FamilyParameter famParam in familyMgr.Parameters)
             {
                 foreach (DataGridViewRow r in dgv3.Rows)
@@ -1200,7 +1200,7 @@ namespace TelneFen
         }
 
         /// <summary>
-        /// Adds the new shared parameters to the family in doc, one per entry collected by
+        /// Adds the new shared parameters to the family in doc, one per parameter collected by
         /// Add_newname_to_existing_shared_parameter whose name appears in column 2 of a dgv3 row.
         /// For each one it rebuilds a scratch shared-parameter file in the Resources folder beside
         /// the add-in folder. It points the application at that file, creates a definition carrying
@@ -1223,7 +1223,8 @@ namespace TelneFen
                 ExistingSharedParam item = existingSharedParam1.FirstOrDefault();
                 for (int n = 0; n < existingSharedParam1.Count; n++)
                 {
-                    if (r.Cells[2].Value.ToString() == existingSharedParam1[n].Name)
+                    // Each parameter has one entry per type; only the first one swaps it.
+                    if (r.Cells[2].Value.ToString() == existingSharedParam1[n].Name && existingSharedParam1.FindIndex(x => x.Name == existingSharedParam1[n].Name) == n)
                     {
                         // The scratch file is deleted before each definition, so the file opened
                         // below holds only the group created in this pass.
@@ -1239,9 +1240,8 @@ namespace TelneFen
                         Autodesk.Revit.DB.DefinitionFile defFile = application.OpenSharedParameterFile();
                         DefinitionGroups groups = defFile.Groups;
                         Autodesk.Revit.DB.DefinitionGroup group = defFile.Groups.Create("");
-                        // UserModifiable is taken from the first collected entry (item), while the
-                        // name, GUID, group and data type come from entry n.
-                        bool visible = item.Modifiable;
+                        // UserModifiable, like the name, GUID, group and data type, comes from entry n.
+                        bool visible = existingSharedParam1[n].Modifiable;
                         ExternalDefinitionCreationOptions options = new ExternalDefinitionCreationOptions(existingSharedParam1[n].Name, DataType);
                         options.UserModifiable = visible;
                         // Setting the GUID explicitly keeps the new family parameter tied to the
@@ -1317,7 +1317,7 @@ namespace TelneFen
         }
 
         /// <summary>
-        /// Applies the collected formulas and values to every named type of the family in doc, all
+        /// Applies to every named type of the family in doc its own collected formulas and values, all
         /// inside one transaction, then saves the file. The type catalog text file beside the
         /// family is rewritten for each applied entry.
         /// </summary>
@@ -1349,6 +1349,7 @@ namespace TelneFen
                             if (famParam.IsShared && famParam != null)
                             {
                                 IEnumerable<ExistingSharedParam> items = from item in existingSharedParam1
+                                                                         where item.FamilyName == currentType.Name
                                                                          select item;
                                 foreach (ExistingSharedParam item in items)
                                 {

@@ -30,13 +30,13 @@ namespace JalleLin.Tests
             User.Click(f, "buttonMatchParameters");
         }
 
-        /// <summary>Reads a family back through the host's API: parameter name to (GUID, formula, value per type).</summary>
+        /// <summary>Reads a family back through the host's API: parameter name to (GUID, group, binding, lock, formula, value per type).</summary>
         static Dictionary<string, string> Family(string path)
         {
             Document doc = new Autodesk.Revit.ApplicationServices.Application("2024").OpenDocumentFile(path);
             var read = new Dictionary<string, string>();
             foreach (FamilyParameter p in doc.FamilyManager.Parameters)
-                read[p.Definition.Name] = (p.IsShared ? p.GUID.ToString() : "none") + " " + p.Definition.ParameterGroup + " " + (p.IsInstance ? "instance" : "type") + " " + p.Formula + " ="
+                read[p.Definition.Name] = (p.IsShared ? p.GUID.ToString() : "none") + " " + p.Definition.ParameterGroup + " " + (p.IsInstance ? "instance" : "type") + (p.UserModifiable ? "" : " locked") + " " + p.Formula + " ="
                     + string.Concat(doc.FamilyManager.Types.Cast<FamilyType>().Select(t => " " + t.AsValueString(p)));
             doc.Close();
             return read;
@@ -49,29 +49,36 @@ namespace JalleLin.Tests
         }
 
         [Fact]
-        public void Replace_swaps_the_matched_parameter_keeping_value_group_binding_and_catalog()
+        public void Replace_swaps_the_matched_parameters_keeping_each_types_value_group_binding_lock_and_catalog()
         {
             string dir = Session.Samples();
+            string downlightFile = Path.Combine(dir, "Downlight.rfa");
+            File.WriteAllLines(downlightFile, File.ReadAllLines(downlightFile).Select(l => l.StartsWith("param: 4 | Housing Height") ? l.Replace("modifiable", "locked") : l));
             List<string> bound = null;
             int matchedRows = -1;
             User user = Load(dir, "Downlight.rfa", "Pendant.rfa")
                 .Then(f => bound = ((ReplaceSharedParametersForm)f).dgv1.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + "|" + r.Cells[3].Value).ToList())
                 .Then(f => Match(f, "Housing Height", "Overall Height"))
+                .Then(f => Match(f, "Lamp Type", "Lamp Description"))
                 .Then(f => { matchedRows = ((ReplaceSharedParametersForm)f).dgv3.Rows.Count; User.Click(f, "buttonReplaceSharedParameters"); });
 
             Assert.Equal(Result.Succeeded, Session.Run("TelneFen.Command", Path.Combine(dir, "Project.rvt"), user, out string message));
             Assert.Equal(new[] { "Diameter", "Dimmable", "Emergency", "Housing Height", "Lamp Type", "Lumen Output", "Suspension Length" }, bound.Select(b => b.Split('|')[0]));
             Assert.Contains("Lamp Type|86a8e233-b57f-482e-b52b-05750bc48d77", bound);
-            Assert.Equal(1, matchedRows);
+            Assert.Equal(2, matchedRows);
 
-            Dictionary<string, string> downlight = Family(Path.Combine(dir, "Downlight.rfa"));
+            Dictionary<string, string> downlight = Family(downlightFile);
             Assert.False(downlight.ContainsKey("Housing Height"));
-            Assert.Equal("bdca2939-56b2-4099-a20d-155ef8392f43 PG_GEOMETRY type  = 80 80", downlight["Overall Height"]);
-            Assert.StartsWith(",Diameter##LENGTH##MILLIMETERS,Lamp Type##OTHER##,Dimmable##OTHER##,Overall Height##LENGTH##MILLIMETERS", File.ReadAllText(Path.Combine(dir, "Downlight.txt")));
+            Assert.Equal("bdca2939-56b2-4099-a20d-155ef8392f43 PG_GEOMETRY type locked  = 80 95", downlight["Overall Height"]);
+            Assert.Equal("63e6ef6b-a39f-463b-a961-c70ee896394b PG_ELECTRICAL_LIGHTING type  = LED 8W LED 12W", downlight["Lamp Description"]);
+            Assert.Equal("63e6ef6b-a39f-463b-a961-c70ee896394b PG_ELECTRICAL_LIGHTING type  = LED 20W LED 30W", Family(Path.Combine(dir, "Pendant.rfa"))["Lamp Description"]);
+            Assert.StartsWith(",Diameter##LENGTH##MILLIMETERS,Lamp Description##OTHER##,Dimmable##OTHER##,Overall Height##LENGTH##MILLIMETERS", File.ReadAllText(Path.Combine(dir, "Downlight.txt")));
             Assert.Equal(new[]
             {
                 "Parameter <Housing Height> successfully replaced with parameter <Overall Height>",
+                "Parameter <Lamp Type> successfully replaced with parameter <Lamp Description>",
                 "Parameter <Housing Height> NOT REPLACED AS IT DOESN'T EXIST",
+                "Parameter <Lamp Type> successfully replaced with parameter <Lamp Description>",
             }, LogLines(dir));
             string log = Path.GetFileName(Directory.GetFiles(dir, "ReplaceSharedParameters_Log_*.txt").Single());
             Assert.Equal("Process Completed\n\nCheck Log File: " + log + "\n\nin Folder: " + dir, Assert.Single(user.Messages));
@@ -88,7 +95,7 @@ namespace JalleLin.Tests
             Assert.Equal(Result.Succeeded, Session.Run("TelneFen.Command", Path.Combine(dir, "Project.rvt"), user, out string message));
             Dictionary<string, string> pendant = Family(Path.Combine(dir, "Pendant.rfa"));
             Assert.False(pendant.ContainsKey("Emergency"));
-            Assert.Equal("f77daccc-9a82-4ca4-ab70-5a32d044737b PG_ELECTRICAL_LIGHTING type  = 0 0", pendant["Dimmable"]);
+            Assert.Equal("f77daccc-9a82-4ca4-ab70-5a32d044737b PG_ELECTRICAL_LIGHTING type  = 0 1", pendant["Dimmable"]);
         }
 
         [Fact]
