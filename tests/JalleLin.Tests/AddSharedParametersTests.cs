@@ -44,6 +44,28 @@ namespace JalleLin.Tests
         }
 
         [Fact]
+        public void The_shared_parameter_filter_keeps_rows_matching_the_text_and_the_group()
+        {
+            string dir = Session.Samples();
+            List<string> filtered = null, cleared = null;
+            User user = new User().Pick(Path.Combine(dir, "SharedParameters.txt"))
+                .Then(f => User.Click(f, "buttonOpenTxtFileDialog"))
+                .Then(f =>
+                {
+                    AddSharedParametersForm window = (AddSharedParametersForm)f;
+                    window.textBoxFilterShared.Text = "TION";
+                    window.comboBoxSharedParameters.SelectedItem = "Dimensions";
+                    filtered = User.Column(window.sharedParamGrid, 1, true);
+                    User.Click(f, "buttonClearFilterSharedParameters");
+                    cleared = User.Column(window.sharedParamGrid, 1, true);
+                });
+
+            Assert.Equal(Result.Succeeded, Session.Run("JalleLin.Command", Path.Combine(dir, "Project.rvt"), user, out string message));
+            Assert.Equal(new[] { "Projection" }, filtered);
+            Assert.Equal(new[] { "Diameter", "Mounting Height", "Overall Height", "Projection", "Suspension Length" }, cleared);
+        }
+
+        [Fact]
         public void An_unsupported_release_is_refused()
         {
             Environment.SetEnvironmentVariable("REVIT_VERSION", "2021");

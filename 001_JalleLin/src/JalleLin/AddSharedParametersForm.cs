@@ -58,6 +58,26 @@ namespace JalleLin
             get_txt_file.SelectTextFile(doc, this);
         }
 
+        /// <summary>
+        /// Shows every sharedParamGrid row again, then hides those whose name (column 1) does not
+        /// contain the filter text and, when a group is chosen, those of other groups (column 3),
+        /// ignoring case, as Replace's shared-parameter filter does.
+        /// </summary>
+        private void Show_filtered_shared_parameters(object sender, EventArgs e)
+        {
+            string fltText = textBoxFilterShared.Text.ToUpper();
+            string fltBox = comboBoxSharedParameters.Text.ToUpper();
+            foreach (DataGridViewRow r in sharedParamGrid.Rows)
+            {
+                r.Visible = r.Cells[1].Value.ToString().ToUpper().Contains(fltText) && (fltBox == "" || r.Cells[3].Value.ToString().ToUpper() == fltBox);
+            }
+        }
+
+        private void Button_clear_filter_shared_parameters_click(object sender, EventArgs e)
+        {
+            textBoxFilterShared.Clear();
+        }
+
         private static DataGridView New_grid(string name, int x, int width, params DataGridViewColumn[] columns)
         {
             DataGridView grid = new DataGridView();
@@ -119,6 +139,9 @@ namespace JalleLin
             this.textBoxFilterShared = new TextBox() { Enabled = false, Location = new System.Drawing.Point(690, 40), Size = new System.Drawing.Size(200, 20) };
             this.buttonClearFilterSharedParameters = new Button() { Enabled = false, FlatStyle = FlatStyle.Flat, Location = new System.Drawing.Point(900, 39), Size = new System.Drawing.Size(80, 23), Text = "Clear Filter" };
             this.buttonClearFilterSharedParameters.FlatAppearance.BorderSize = 0;
+            this.comboBoxSharedParameters.SelectedIndexChanged += this.Show_filtered_shared_parameters;
+            this.textBoxFilterShared.TextChanged += this.Show_filtered_shared_parameters;
+            this.buttonClearFilterSharedParameters.Click += this.Button_clear_filter_shared_parameters_click;
 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
