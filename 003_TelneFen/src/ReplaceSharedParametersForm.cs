@@ -1220,7 +1220,6 @@ namespace TelneFen
             Transaction trans = new Transaction(doc);
             foreach (DataGridViewRow r in dgv3.Rows)
             {
-                ExistingSharedParam item = existingSharedParam1.FirstOrDefault();
                 for (int n = 0; n < existingSharedParam1.Count; n++)
                 {
                     // Each parameter has one entry per type; only the first one swaps it.
