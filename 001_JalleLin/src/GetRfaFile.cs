@@ -126,8 +126,6 @@ internal class GetRfaFile
                             FamilyManager familyManager = docWork.FamilyManager;
                             FamilyType currentType = familyManager.CurrentType;
 
-                            application.SharedParametersFilename = fileName;
-
                             FileNameRef.fileNameRef = fileName;
                             FileInfo fileInfo_ = new FileInfo(FileNameRef.fileNameRef);
 

@@ -82,6 +82,16 @@ namespace JalleLin.Tests
         }
 
         [Fact]
+        public void With_no_document_open_the_default_template_is_opened_in_the_session_for_the_window()
+        {
+            string document = null;
+            User user = new User().Then(f => document = ((Autodesk.Revit.DB.Document)User.Field(f, "doc")).PathName);
+
+            Assert.Equal(Result.Succeeded, Session.Run("JalleLin.Command", null, user, out string message));
+            Assert.EndsWith("Default_I_ENU_24.rte", document);
+        }
+
+        [Fact]
         public void A_missing_default_template_is_reported()
         {
             string template = Path.Combine(Session.Resources, "ApplicationPlugins", "JalleLin_22+.bundle", "Contents", "Resources", "Default_I_ENU_24.rte");
@@ -110,11 +120,13 @@ namespace JalleLin.Tests
             File.WriteAllText(unreadable, "not a family");
             File.Delete(Path.Combine(Session.Resources, "rfaPath.txt"));
             int familyRows = -1;
+            string sharedParametersFile = null;
             User user = new User()
                 .Pick(later).Then(f => User.Click(f, "buttonOpenRfaFileDialog"))
                 .Pick(unreadable).Then(f => User.Click(f, "buttonOpenRfaFileDialog"))
                 .Pick(Path.Combine(dir, "Downlight.rfa"), Path.Combine(dir, "Pendant.rfa")).Then(f => User.Click(f, "buttonOpenRfaFileDialog"))
-                .Then(f => familyRows = ((AddSharedParametersForm)f).familyListGrid.Rows.Count);
+                .Then(f => familyRows = ((AddSharedParametersForm)f).familyListGrid.Rows.Count)
+                .Then(f => sharedParametersFile = ((Autodesk.Revit.DB.Document)User.Field(f, "doc")).Application.SharedParametersFilename);
 
             Assert.Equal(Result.Succeeded, Session.Run("JalleLin.Command", Path.Combine(dir, "Project.rvt"), user, out string message));
             Assert.Equal(3, user.Messages.Count);
@@ -122,6 +134,7 @@ namespace JalleLin.Tests
             Assert.Equal("The rfa file:\n\nNotes.rfa\n\nwas saved in a later version of Revit and cannot be retrieved.", user.Messages[1].Replace(dir + "/", ""));
             Assert.Equal("This plug-in works with original \n\nBrightline Studio families only.", user.Messages[2]);
             Assert.Equal(0, familyRows);
+            Assert.Equal("", sharedParametersFile);
             Assert.Equal(dir, File.ReadAllText(Path.Combine(Session.Resources, "rfaPath.txt")).Trim());
         }
 

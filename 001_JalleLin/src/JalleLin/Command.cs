@@ -65,9 +65,9 @@ namespace JalleLin
                     string path = sN[0] + @"\" + sN[1] + @"\" + sN[2] + @"\ApplicationPlugins\JalleLin_22+.bundle\Contents\Resources\DefaultGBRENU_22.rte";
                     if (File.Exists(path))
                     {
-                        // Process.Start hands the .rte to its associated program and does not
-                        // wait; the form opens right after.
-                        Process.Start(path);
+                        // The template is opened in this session as the active document; the
+                        // form then works on it.
+                        commandData.Application.OpenAndActivateDocument(path);
                     }
                     else
                     {
@@ -83,7 +83,7 @@ namespace JalleLin
                     string path = sN[0] + @"\" + sN[1] + @"\" + sN[2] + @"\ApplicationPlugins\JalleLin_22+.bundle\Contents\Resources\DefaultGBRENU_23.rte";
                     if (File.Exists(path))
                     {
-                        Process.Start(path);
+                        commandData.Application.OpenAndActivateDocument(path);
                     }
                     else
                     {
@@ -101,7 +101,7 @@ namespace JalleLin
  
                     if (File.Exists(path))
                     {
-                        Process.Start(path);
+                        commandData.Application.OpenAndActivateDocument(path);
                     }
                     else
                     {
