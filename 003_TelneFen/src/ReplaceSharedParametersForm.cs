@@ -472,12 +472,13 @@ namespace TelneFen
         /// doubles go through SetValueString, so they are read in the parameter's display units.
         /// Numbers go through Set, so they are taken as internal units. Text for an ElementId must
         /// be an integer id. A Yes/No parameter is set to 0 for the text "False" or "0" (the value read
-        /// back from a type); any other value sets 1. A storage type not listed leaves the parameter
-        /// untouched.
+        /// back from a type); any other value sets 1. A storage type not listed, or a null value (the
+        /// type had none), leaves the parameter untouched.
         /// </summary>
         private static string Get_shared_parameter_value(Autodesk.Revit.DB.FamilyManager familyMgr, Autodesk.Revit.DB.FamilyType currentType, Autodesk.Revit.DB.FamilyParameter paramToSet, Autodesk.Revit.DB.Document document, object value)
         {
             string currentValue = currentType.AsValueString(paramToSet);
+            if (value == null) return currentValue;
 
             switch (paramToSet.StorageType)
             {
@@ -663,7 +664,7 @@ namespace TelneFen
         /// <summary>
         /// For each checked dgv3 row, removes the pair. It then restores the original column 2 text
         /// and colours on the bound row whose name matches, and on the shared row whose name
-        /// matches the new name. The names are read from dgv3's current row, and
+        /// matches the new name. The names are read from the checked row itself, and
         /// contMatchParameters keeps the Replace button enabled only while pairs remain.
         /// </summary>
         private void Dgv3_remove_match_param_names()
@@ -676,9 +677,9 @@ namespace TelneFen
 
                     if (Convert.ToBoolean(unmatch_param.Value) == true)
                     {
-                        string currentRows = dgv3.CurrentRow.Cells[1].Value.ToString();
-                        string currentRows1 = dgv3.CurrentRow.Cells[2].Value.ToString();
-                        string currentRows2 = dgv3.CurrentRow.Cells[3].Value.ToString();
+                        string currentRows = r1.Cells[1].Value.ToString();
+                        string currentRows1 = r1.Cells[2].Value.ToString();
+                        string currentRows2 = r1.Cells[3].Value.ToString();
 
                         // The loop runs over a copy of Rows, so removing the row here is safe.
                         dgv3.Rows.RemoveAt(r1.Index);
@@ -835,7 +836,7 @@ namespace TelneFen
                 progressBarNew.Value = progressBarNew.Maximum;
             }
             // doc is reassigned in the replace loop, so this closes the last family processed.
-            // Earlier families stay open and are reopened by Log_setup through OpenDocumentFile.
+            // Earlier families stay open until Log_setup has checked and closed them.
             doc.Close();
         }
 
@@ -1205,8 +1206,8 @@ namespace TelneFen
         /// For each one it rebuilds a scratch shared-parameter file in the Resources folder beside
         /// the add-in folder. It points the application at that file, creates a definition carrying
         /// the GUID read from the user's text file, and then swaps the old family parameter for the
-        /// new one inside one transaction. This overwrites the application's
-        /// SharedParametersFilename setting, and the setting is not restored here.
+        /// new one inside one transaction. The application's SharedParametersFilename setting
+        /// points at the scratch file meanwhile and is restored at the end.
         /// </summary>
         private void Add_newname_shared_parameter()
         {
@@ -1215,6 +1216,7 @@ namespace TelneFen
             string nomePathLocation = System.IO.Path.Combine(location.Directory.Parent.FullName + @"\Resources\");
 
             string nomeSharedParametro = nomePathLocation + "ReplaceParam.txt";
+            string userSharedParametersFilename = uiApp.Application.SharedParametersFilename;
 
             Autodesk.Revit.DB.FamilyManager familyManager = doc.FamilyManager;
             Transaction trans = new Transaction(doc);
@@ -1282,6 +1284,7 @@ namespace TelneFen
                 }
             }
             if(trans != null) trans.Dispose();
+            uiApp.Application.SharedParametersFilename = userSharedParametersFilename;
             familyManager.Dispose();
             familyManager = null;
         }
@@ -1489,16 +1492,15 @@ namespace TelneFen
         }
 
         /// <summary>
-        /// Regex-based replace. When the flag is true (the default), the search text is wrapped in
-        /// \b word boundaries, so only whole-word occurrences match. The search text is not
-        /// escaped, so characters such as '.', '(' or '+' in a parameter name are read as pattern
-        /// syntax. A name that starts or ends with a non-word character puts \b next to that
-        /// character, which changes where a match can occur.
+        /// Regex-based replace. When the flag is true (the default), only whole-word occurrences
+        /// match: no word character may stand right before or after the search text. The search
+        /// and replacement texts are taken literally, so characters such as '.', '(', '+' or '$'
+        /// in a parameter name are not read as pattern syntax.
         /// </summary>
         private string Find_and_replace(string value, string find_this, string replace_this, bool ignore_whole_words_only = true)
         {
-            string pattern = ignore_whole_words_only ? string.Format(@"\b{0}\b", find_this) : find_this;
-            return Regex.Replace(value, pattern, replace_this);
+            string pattern = ignore_whole_words_only ? string.Format(@"(?<!\w){0}(?!\w)", Regex.Escape(find_this)) : Regex.Escape(find_this);
+            return Regex.Replace(value, pattern, m => replace_this);
         }
 
         /// <summary>
@@ -1604,8 +1606,8 @@ namespace TelneFen
                 foreach (DataGridViewRow r in dgv3.Rows)
                 {
                     int cont = 0;
-                    // The family is opened once per dgv3 row. The Revit API returns the document
-                    // already open for the same path, so repeated opens do not pile up copies.
+                    // The family is opened once per dgv3 row and closed again once counted. The
+                    // Revit API returns the document already open for the same path.
                     Autodesk.Revit.DB.Document familyDoc = application.OpenDocumentFile(get_rfa_file.nameRfa[j].ToString());
                     Autodesk.Revit.DB.FamilyManager familyManager = familyDoc.FamilyManager;
 
@@ -1619,6 +1621,7 @@ namespace TelneFen
                             }
                         }
                     }
+                    familyDoc.Close();
                     if (cont > 0)
                     {
                         Write_log_noTime(nomePathLocation, "Parameter", "<" + r.Cells[1].Value.ToString() + ">", "successfully replaced with parameter ", "<" + r.Cells[2].Value.ToString() + ">");

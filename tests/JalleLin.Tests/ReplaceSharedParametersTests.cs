@@ -85,30 +85,34 @@ namespace JalleLin.Tests
         }
     
         [Fact]
-        public void A_yes_no_that_was_no_stays_no()
+        public void A_yes_no_that_was_no_stays_no_and_a_text_without_value_stays_empty()
         {
             string dir = Session.Samples();
+            string pendantFile = Path.Combine(dir, "Pendant.rfa");
+            File.WriteAllLines(pendantFile, File.ReadAllLines(pendantFile).Where(l => !l.StartsWith("value: P-900 | Lamp Type")));
             User user = Load(dir, "Pendant.rfa")
                 .Then(f => Match(f, "Emergency", "Dimmable"))
+                .Then(f => Match(f, "Lamp Type", "Lamp Description"))
                 .Then(f => User.Click(f, "buttonReplaceSharedParameters"));
 
             Assert.Equal(Result.Succeeded, Session.Run("TelneFen.Command", Path.Combine(dir, "Project.rvt"), user, out string message));
             Dictionary<string, string> pendant = Family(Path.Combine(dir, "Pendant.rfa"));
             Assert.False(pendant.ContainsKey("Emergency"));
             Assert.Equal("f77daccc-9a82-4ca4-ab70-5a32d044737b PG_ELECTRICAL_LIGHTING type  = 0 1", pendant["Dimmable"]);
+            Assert.Equal("63e6ef6b-a39f-463b-a961-c70ee896394b PG_ELECTRICAL_LIGHTING type  = LED 20W ", pendant["Lamp Description"]);
         }
 
         [Fact]
-        public void A_formula_is_rewritten_to_the_new_names()
+        public void A_formula_is_rewritten_to_the_new_names_taken_literally()
         {
             string dir = Session.Samples();
             File.WriteAllText(Path.Combine(dir, "Box.rfa"), string.Join("\n",
                 "document: family", "release: 2024", "category: Lighting Fixtures", "type: B-1",
-                "param: 1 | Width | 11111111-2222-3333-4444-555555555555 | Length | Double | PG_GEOMETRY | instance | modifiable | DUT_MILLIMETERS |",
-                "param: 2 | Height | 66666666-7777-8888-9999-000000000000 | Length | Double | PG_GEOMETRY | type | modifiable | DUT_MILLIMETERS | Width * 2",
-                "value: B-1 | Width | 100 mm", "value: B-1 | Height | 200 mm"));
+                "param: 1 | Width (mm) | 11111111-2222-3333-4444-555555555555 | Length | Double | PG_GEOMETRY | instance | modifiable | DUT_MILLIMETERS |",
+                "param: 2 | Height | 66666666-7777-8888-9999-000000000000 | Length | Double | PG_GEOMETRY | type | modifiable | DUT_MILLIMETERS | Width (mm) * 2",
+                "value: B-1 | Width (mm) | 100 mm", "value: B-1 | Height | 200 mm"));
             User user = Load(dir, "Box.rfa")
-                .Then(f => Match(f, "Width", "Projection"))
+                .Then(f => Match(f, "Width (mm)", "Projection"))
                 .Then(f => Match(f, "Height", "Overall Height"))
                 .Then(f => User.Click(f, "buttonReplaceSharedParameters"));
 
@@ -120,10 +124,10 @@ namespace JalleLin.Tests
         }
 
         [Fact]
-        public void Unmatch_returns_both_rows_to_their_lists()
+        public void Unmatch_returns_the_checked_pair_to_their_lists_whichever_row_is_current()
         {
             string dir = Session.Samples();
-            string boundType = null, sharedType = null, boundAfter = null, sharedAfter = null, boundMatched = null;
+            string boundType = null, sharedType = null, boundAfter = null, sharedAfter = null, boundMatched = null, otherAfter = null;
             int matchedAfter = -1;
             User user = Load(dir, "Downlight.rfa")
                 .Then(f =>
@@ -133,16 +137,20 @@ namespace JalleLin.Tests
                     sharedType = window.dgv2.Rows[User.Row(window.dgv2, "Projection")].Cells[2].Value.ToString();
                     Match(f, "Diameter", "Projection");
                     boundMatched = window.dgv1.Rows[User.Row(window.dgv1, "Diameter")].Cells[2].Value.ToString();
+                    Match(f, "Housing Height", "Overall Height");
                     User.Tick(window.dgv3, 0);
+                    window.dgv3.CurrentCell = window.dgv3.Rows[1].Cells[1];
                     User.Click(f, "buttonUnmatchParameters");
                     matchedAfter = window.dgv3.Rows.Count;
+                    otherAfter = window.dgv1.Rows[User.Row(window.dgv1, "Housing Height")].Cells[2].Value + " " + window.dgv2.Rows[User.Row(window.dgv2, "Overall Height")].Cells[2].Value;
                     boundAfter = window.dgv1.Rows[User.Row(window.dgv1, "Diameter")].Cells[2].Value.ToString();
                     sharedAfter = window.dgv2.Rows[User.Row(window.dgv2, "Projection")].Cells[2].Value.ToString();
                 });
 
             Assert.Equal(Result.Succeeded, Session.Run("TelneFen.Command", Path.Combine(dir, "Project.rvt"), user, out string message));
             Assert.Equal("#Selected", boundMatched);
-            Assert.Equal(0, matchedAfter);
+            Assert.Equal(1, matchedAfter);
+            Assert.Equal("#Selected #Selected", otherAfter);
             Assert.Equal(boundType, boundAfter);
             Assert.Equal(sharedType, sharedAfter);
         }
