@@ -303,15 +303,14 @@ using Button = System.Windows.Forms.Button;
             }
         }
         /// <summary>
-        /// Compares column 3, but the parameter grid has only three columns (0 to 2), so this index
-        /// is out of range.
+        /// Case-insensitive equality on column 2, "Shared" or "Not Shared".
         /// </summary>
         private void Get_filter_type()
         {
             string searchTerm = this.comboBoxSharedParameters.Text;
             foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
             {
-                if (!dataGridViewRow.Cells[3].Value.ToString().ToUpper().Equals(searchTerm.ToUpper()))
+                if (!dataGridViewRow.Cells[2].Value.ToString().ToUpper().Equals(searchTerm.ToUpper()))
                 {
                     dataGridViewRow.Visible = false;
                     ++this.HiddenRowCount;
@@ -510,8 +509,8 @@ using Button = System.Windows.Forms.Button;
         }
 
         /// <summary>
-        /// Removes the ticked rows from the family list and the matching documents from
-        /// get_rfa_file. It then rebuilds the parameter grid from the documents that remain. A name
+        /// Removes the ticked rows from the family list and closes and removes the matching documents
+        /// from get_rfa_file. It then rebuilds the parameter grid from the documents that remain. A name
         /// that appears in several files is listed once, with the type of its first occurrence.
         /// </summary>
         internal void Dgv1_remove_family_list()
@@ -532,7 +531,7 @@ using Button = System.Windows.Forms.Button;
                     if (Convert.ToBoolean(gridViewCheckBoxCell.Value))
                     {
 
-                        string file_name_value = FamilyGrid.CurrentRow.Cells[1].Value.ToString();
+                        string file_name_value = dataGridViewRow1.Cells[1].Value.ToString();
                         // The loop runs over a copy of Rows, so removing the row here is safe.
                         this.FamilyGrid.Rows.RemoveAt(dataGridViewRow1.Index);
                         this.contFamilyList--;
@@ -555,6 +554,7 @@ using Button = System.Windows.Forms.Button;
                             int indice1 = splitRfaName.Length;
                             if (file_name_value == splitRfaName[indice1 - 1])
                             {
+                                this.get_rfa_file.docRfa[i].Close();
                                 this.get_rfa_file.docRfa.RemoveAt(i);
                                 this.get_rfa_file.nameRfa.RemoveAt(i);
                             }
@@ -691,8 +691,8 @@ using Button = System.Windows.Forms.Button;
 
         #region <<Close window>
         /// <summary>
-        /// If the bar is short of the per-file total, it is filled to Maximum before this.doc is
-        /// closed.
+        /// If the bar is short of the per-file total, it is filled to Maximum before every loaded
+        /// family is closed.
         /// </summary>
         private void Close_task()
         {
@@ -706,7 +706,8 @@ using Button = System.Windows.Forms.Button;
             if (this.progressBarNew.Value < this.get_rfa_file.numFileRfa * 7)
                 this.progressBarNew.Value = this.progressBarNew.Maximum;
 
-            this.doc.Close();
+            foreach (Document familyDoc in this.get_rfa_file.docRfa)
+                familyDoc.Close();
         }
         #endregion
 
@@ -835,7 +836,7 @@ using Button = System.Windows.Forms.Button;
                     if (Convert.ToBoolean(gridViewCheckBoxCell.Value))
                     {
                         dataGridViewRow.Cells[0].Value = (object)0;
-                        this.buttonFamilyListRemove.Enabled = false;
+                        this.buttonDeleteParameters.Enabled = false;
                     }
                     else
                     {
@@ -1708,13 +1709,15 @@ using Button = System.Windows.Forms.Button;
                                             else
                                             {
                                                 // The "FamilyType" column takes a "Family:Type"
-                                                // value. The method returns after the first matching
-                                                // parameter and type, committing and saving there.
+                                                // value. A found type is set and the loop goes on;
+                                                // when none is found (Get_family_list has shown its
+                                                // message) the method returns, committing and saving.
                                                 int valueId = Get_family_list(eachParamValue, nomeRfa);
                                                 if (valueId != 0)
                                                 {
                                                     param_value = Get_family_list(eachParamValue, nomeRfa).ToString();
                                                     Set_shared_parameter_value(FamilyManagerManager, familyType1, eachParam, this.doc, param_value);
+                                                    continue;
                                                 }
                                                 FamilyManagerManager.Dispose();
                                                 trans.Commit();

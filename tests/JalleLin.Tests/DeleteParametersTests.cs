@@ -50,7 +50,7 @@ namespace JalleLin.Tests
         }
 
         [Fact]
-        public void Remove_drops_the_ticked_family_and_rebuilds_the_parameter_list()
+        public void Remove_drops_the_ticked_family_whichever_row_is_current_and_rebuilds_the_parameter_list()
         {
             string dir = Session.Samples();
             List<string> families = null, parameters = null;
@@ -61,6 +61,7 @@ namespace JalleLin.Tests
                 {
                     DeleteParametersForm window = (DeleteParametersForm)f;
                     User.Tick(window.FamilyGrid, User.Row(window.FamilyGrid, "WallLight.rfa"));
+                    window.FamilyGrid.CurrentCell = window.FamilyGrid.Rows[User.Row(window.FamilyGrid, "Downlight.rfa")].Cells[1];
                     User.Click(f, "buttonFamilyListRemove");
                     families = User.Column(window.FamilyGrid, 1);
                     parameters = User.Column(window.SharedParamGrid, 1);
