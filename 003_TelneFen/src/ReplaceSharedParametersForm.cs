@@ -1606,8 +1606,8 @@ namespace TelneFen
                 foreach (DataGridViewRow r in dgv3.Rows)
                 {
                     int cont = 0;
-                    // The family is opened once per dgv3 row and closed again once counted. The
-                    // Revit API returns the document already open for the same path.
+                    // The family is opened once per dgv3 row. The Revit API returns the document
+                    // already open for the same path, so repeated opens do not pile up copies.
                     Autodesk.Revit.DB.Document familyDoc = application.OpenDocumentFile(get_rfa_file.nameRfa[j].ToString());
                     Autodesk.Revit.DB.FamilyManager familyManager = familyDoc.FamilyManager;
 
@@ -1621,7 +1621,6 @@ namespace TelneFen
                             }
                         }
                     }
-                    familyDoc.Close();
                     if (cont > 0)
                     {
                         Write_log_noTime(nomePathLocation, "Parameter", "<" + r.Cells[1].Value.ToString() + ">", "successfully replaced with parameter ", "<" + r.Cells[2].Value.ToString() + ">");
@@ -1631,6 +1630,8 @@ namespace TelneFen
                         Write_log_noTime(nomePathLocation, "Parameter", "<" + r.Cells[1].Value.ToString() + ">", "NOT REPLACED AS IT DOESN'T EXIST", "");
                     }
                 }
+                // Once all rows are counted, the family (still open from the rows above) is closed.
+                application.OpenDocumentFile(get_rfa_file.nameRfa[j].ToString()).Close();
             }
         }
 
