@@ -48,9 +48,7 @@ internal class AppResources
     {
         get
         {
-            object @object = ResourceManager.GetObject("Icon1", resourceCulture);
-            Icon result = (Icon)@object;
-            return result;
+            return (Icon)ResourceManager.GetObject("Icon1", resourceCulture);
         }
     }
 

@@ -38,10 +38,6 @@ internal class GetRfaFile
 
     internal string SelectFamilyFiles(Document doc, AddSharedParametersForm f)
     {
-        List<string> g = new List<string>();
-        List<string> h = new List<string>();
-        List<string> rfaParam = new List<string>();
-
         f.contFamilyList = 0;
 
         string rfaPath = null;
@@ -63,7 +59,7 @@ internal class GetRfaFile
         string _dataTypeParam = "";
         string _parameterTypeParam = "";
         string _idParam = "";
-        string _BuiltInParameterGroup = "";;
+        string _BuiltInParameterGroup = "";
         this.doc = doc;
         this.application = doc.Application;
         string lg = "false";
@@ -91,9 +87,6 @@ internal class GetRfaFile
 
                 numFileRfa = fileNames.Length;
 
-                g.Clear();
-                h.Clear();
-                rfaParam.Clear();
                 anyGroup.Clear();
                 everyGroup.Clear();
 
@@ -124,10 +117,8 @@ internal class GetRfaFile
 
 
                             FamilyManager familyManager = docWork.FamilyManager;
-                            FamilyType currentType = familyManager.CurrentType;
 
                             FileNameRef.fileNameRef = fileName;
-                            FileInfo fileInfo_ = new FileInfo(FileNameRef.fileNameRef);
 
                             FamilyParameterSet fps = familyManager.Parameters;
                             FamilyParameterSetIterator fpsi = fps.ForwardIterator();
@@ -137,7 +128,7 @@ internal class GetRfaFile
 
                             if (fileName.Length > 0)
                             {
-                                f.label1.Text = FileNameRef.fileNameRef.ToString();
+                                f.label1.Text = FileNameRef.fileNameRef;
 
                                 // Cleared for every file and refilled near the end of this block,
                                 // so after the last file the grid holds one row per selected file
@@ -160,14 +151,14 @@ internal class GetRfaFile
                                         // everyGroup starts as the first file's groups and is
                                         // narrowed after each file, so groups {A,B} then {B,C}
                                         // give anyGroup {A,B,C} and everyGroup {B}.
-                                        if (!anyGroup.Contains(_BuiltInParameterGroup.ToString())) { anyGroup.Add(_BuiltInParameterGroup); }
+                                        if (!anyGroup.Contains(_BuiltInParameterGroup)) { anyGroup.Add(_BuiltInParameterGroup); }
 
-                                        if (!everyGroup.Contains(_BuiltInParameterGroup.ToString()) & v == 1) { everyGroup.Add(_BuiltInParameterGroup); }
+                                        if (!everyGroup.Contains(_BuiltInParameterGroup) & v == 1) { everyGroup.Add(_BuiltInParameterGroup); }
 
                                         // The v test reduces to v == v, so every shared
                                         // parameter's group reaches temp, which then holds this
                                         // file's groups.
-                                        if (!temp.Contains(_BuiltInParameterGroup.ToString()) & v == numFileRfa - (numFileRfa - v)) {temp.Add(_BuiltInParameterGroup);}
+                                        if (!temp.Contains(_BuiltInParameterGroup) & v == numFileRfa - (numFileRfa - v)) {temp.Add(_BuiltInParameterGroup);}
 
                                         // The family is accepted below only if both fixed GUIDs
                                         // are present; the counts matter only as nonzero.
@@ -193,17 +184,17 @@ internal class GetRfaFile
                                 System.IO.File.Delete(file);
                             }
                             StreamWriter wr = System.IO.File.AppendText(file);
-                            wr.WriteLine(Path.GetDirectoryName(FileNameRef.fileNameRef.ToString()));
+                            wr.WriteLine(Path.GetDirectoryName(FileNameRef.fileNameRef));
                             wr.Close();
 
                             if (numFileRfa == 1)
                             {
-                                f.label1.Text = FileNameRef.fileNameRef.ToString();
+                                f.label1.Text = FileNameRef.fileNameRef;
                             }
 
                             if (numFileRfa > 1)
                             {
-                                f.label1.Text = Path.GetDirectoryName(FileNameRef.fileNameRef.ToString()) + "\\...";
+                                f.label1.Text = Path.GetDirectoryName(FileNameRef.fileNameRef) + "\\...";
                             }
 
                             // A family lacking either GUID stops the whole pick at that file;
@@ -238,7 +229,7 @@ internal class GetRfaFile
                     {
                         // Extraction failure is recognised by its message text and reported like a
                         // later-version file; any other error is shown and the next file is tried.
-                        if (e.Message.ToString() == "Failed to extract basic file information.")
+                        if (e.Message == "Failed to extract basic file information.")
                         {
                             string[] nameP = fileName.Split('\\');
                             int nP = nameP.Length;
@@ -388,7 +379,7 @@ internal class GetRfaFile
                 }
                 catch (Exception e)
                 {
-                    if (e.Message.ToString() == "Failed to extract basic file information.")
+                    if (e.Message == "Failed to extract basic file information.")
                     {
                         MessageBox.Show("The rfa file:\n\n" + nameP[nameP.Length - 1] + "\n\nwas saved in a later version of Revit and cannot be retrieved.", title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         break;

@@ -65,8 +65,6 @@ internal class GetTxtFile
 
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                DirectoryInfo directoryInfo = new DirectoryInfo(Directory.GetCurrentDirectory());
-
                 // Revit opens shared parameters only from SharedParametersFilename, so it must be
                 // set before OpenSharedParameterFile is called.
                 this.application.SharedParametersFilename = dlg.FileName;
@@ -85,14 +83,14 @@ internal class GetTxtFile
                         DefinitionFile(application.OpenSharedParameterFile());
                         if (FileNameRef.fileNameRef != null)
                         {
-                            fs.label2.Text = FileNameRef.fileNameRef.ToString();
+                            fs.label2.Text = FileNameRef.fileNameRef;
                         }
 
                         PopulateSharedParameters(doc, DefinitionFile(), fs);
 
                         fileloaded = "true";
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         string msg = "The selected file is in the wrong format.\n\nPlease select a Shared Parameter file.";
                         string title_ = "Shared Parameters - Error.";
@@ -124,7 +122,7 @@ internal class GetTxtFile
                     System.IO.File.Delete(file);
                 }
                 StreamWriter wr = System.IO.File.AppendText(file);
-                wr.WriteLine(Path.GetDirectoryName(FileNameRef.fileNameRef.ToString()));
+                wr.WriteLine(Path.GetDirectoryName(FileNameRef.fileNameRef));
                 wr.Close();
             }
         }
@@ -165,10 +163,9 @@ internal class GetTxtFile
             {
                 ExternalDefinition ed = ep as ExternalDefinition;
 
-                SharedParam sharedParameter = new SharedParam();
                 sharedParam.Add(new SharedParam()
                 {
-                    Name = ed.Name.ToString(),
+                    Name = ed.Name,
                     GUID = ed.GUID.ToString(),
                     DataType = ed.GetDataType(),
                     Modifiable = ed.UserModifiable,

@@ -61,9 +61,9 @@ namespace JalleLin
             PushButton btn_R = RSPPanel.AddItem(btnData) as PushButton;
             btn_R.ToolTip = "Add Shared Parameters to multiple families";
 
-            FileInfo fileInfo_0 = new FileInfo(Assembly.GetExecutingAssembly().Location);
+            FileInfo assemblyFile = new FileInfo(Assembly.GetExecutingAssembly().Location);
             // Icons load from Resources, one level above the assembly's folder.
-            string pngPath = Path.Combine(fileInfo_0.Directory.Parent.FullName + @"\Resources\LogoIN.png");
+            string pngPath = Path.Combine(assemblyFile.Directory.Parent.FullName + @"\Resources\LogoIN.png");
             Uri pngUri = new Uri(pngPath);
             BitmapImage pngBitmap = new BitmapImage(pngUri);
             btn_R.LargeImage = pngBitmap;
@@ -77,8 +77,8 @@ namespace JalleLin
             PushButton btn_I = RSPPanel.AddItem(btnData) as PushButton;
             btn_I.ToolTip = "Information";
 
-            FileInfo fileInfo_1 = new FileInfo(Assembly.GetExecutingAssembly().Location);
-            string pngPath = Path.Combine(fileInfo_1.Directory.Parent.FullName + @"\Resources\PuntoInt.png");
+            FileInfo assemblyFile = new FileInfo(Assembly.GetExecutingAssembly().Location);
+            string pngPath = Path.Combine(assemblyFile.Directory.Parent.FullName + @"\Resources\PuntoInt.png");
             Uri pngUri = new Uri(pngPath);
             BitmapImage pngBitmap = new BitmapImage(pngUri);
             btn_I.LargeImage = pngBitmap;
