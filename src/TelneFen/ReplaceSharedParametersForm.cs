@@ -129,8 +129,7 @@ namespace TelneFen
 
             UIDocument ui_doc = uiApp.ActiveUIDocument;
             application = uiApp.Application;
-            Document a_doc = ui_doc.Document;
-            doc = a_doc;
+            doc = ui_doc.Document;
         }
 
         public void SetUIApplication(UIApplication uiApplication) { uiApp = uiApplication; }
@@ -404,10 +403,10 @@ namespace TelneFen
         /// </summary>
         private void HideUnmatchedBoundRows()
         {
-            string Filter_value = textBoxFilterBound.Text;
+            string filter_value = textBoxFilterBound.Text;
             foreach (DataGridViewRow r in dgv1.Rows)
             {
-                if (!r.Cells[1].Value.ToString().ToUpper().Contains(Filter_value.ToUpper()))
+                if (!r.Cells[1].Value.ToString().ToUpper().Contains(filter_value.ToUpper()))
                 {
                     r.Visible = false;
                     hiddenBoundRowCount++;
@@ -438,11 +437,9 @@ namespace TelneFen
             string filter_value = comboBoxSharedParameters.Text;
             foreach (DataGridViewRow r in dgv2.Rows)
             {
-                {
-                    if (!r.Cells[3].Value.ToString().ToUpper().Equals( filter_value.ToUpper())) {
-                        r.Visible = false;
-                        hiddenSharedRowCount++;
-                    }
+                if (!r.Cells[3].Value.ToString().ToUpper().Equals( filter_value.ToUpper())) {
+                    r.Visible = false;
+                    hiddenSharedRowCount++;
                 }
             }
         }
@@ -475,7 +472,7 @@ namespace TelneFen
         /// back from a type); any other value sets 1. A storage type not listed, or a null value (the
         /// type had none), leaves the parameter untouched.
         /// </summary>
-        private static string Get_shared_parameter_value(Autodesk.Revit.DB.FamilyManager familyMgr, Autodesk.Revit.DB.FamilyType currentType, Autodesk.Revit.DB.FamilyParameter paramToSet, Autodesk.Revit.DB.Document document, object value)
+        private static string Set_shared_parameter_value(Autodesk.Revit.DB.FamilyManager familyMgr, Autodesk.Revit.DB.FamilyType currentType, Autodesk.Revit.DB.FamilyParameter paramToSet, Autodesk.Revit.DB.Document document, object value)
         {
             string currentValue = currentType.AsValueString(paramToSet);
             if (value == null) return currentValue;
@@ -572,7 +569,6 @@ namespace TelneFen
                 case StorageType.ElementId:
                     {
                         Autodesk.Revit.DB.ElementId eleId = currentType.AsElementId(famParam);
-                        Element mtl = document.GetElement(eleId);
                         currentValue = eleId.IntegerValue.ToString();
                     }
                     break;
@@ -677,9 +673,9 @@ namespace TelneFen
 
                     if (Convert.ToBoolean(unmatch_param.Value) == true)
                     {
-                        string currentRows = r1.Cells[1].Value.ToString();
-                        string currentRows1 = r1.Cells[2].Value.ToString();
-                        string currentRows2 = r1.Cells[3].Value.ToString();
+                        string boundName = r1.Cells[1].Value.ToString();
+                        string newSharedName = r1.Cells[2].Value.ToString();
+                        string dataType = r1.Cells[3].Value.ToString();
 
                         // The loop runs over a copy of Rows, so removing the row here is safe.
                         dgv3.Rows.RemoveAt(r1.Index);
@@ -696,9 +692,9 @@ namespace TelneFen
 
                         foreach (DataGridViewRow r2 in dgv1.Rows)
                         {
-                            if (r2.Cells[1].Value.ToString().Equals(currentRows))
+                            if (r2.Cells[1].Value.ToString().Equals(boundName))
                             {
-                                r2.Cells[2].Value = currentRows2;
+                                r2.Cells[2].Value = dataType;
                                 r2.Cells[2].Style.ForeColor = Color.LightGray;
                                 r2.DefaultCellStyle.BackColor = Color.White;
                                 r2.DefaultCellStyle.ForeColor = Color.LightGray;
@@ -707,9 +703,9 @@ namespace TelneFen
 
                         foreach (DataGridViewRow r3 in dgv2.Rows)
                         {
-                            if (r3.Cells[1].Value.ToString().Equals(currentRows1))
+                            if (r3.Cells[1].Value.ToString().Equals(newSharedName))
                             {
-                                r3.Cells[2].Value = currentRows2;
+                                r3.Cells[2].Value = dataType;
                                 r3.Cells[2].Style.ForeColor = Color.Black;
                                 r3.DefaultCellStyle.BackColor = Color.White;
                                 r3.DefaultCellStyle.ForeColor = Color.Black;
@@ -966,19 +962,17 @@ namespace TelneFen
 
             // dgv2 has no user-added row, so after a content click CurrentRow is the row that was
             // clicked.
-            string currentRows = dgv2.CurrentRow.Cells[2].Value.ToString();
-            int currentCell = dgv2.CurrentCell.ColumnIndex;
+            string dataType = dgv2.CurrentRow.Cells[2].Value.ToString();
             if (Convert.ToBoolean(dgv2.CurrentRow.Cells[0].Value) == true)
             {
                 foreach (DataGridViewRow r1 in dgv1.Rows)
                 {
-                    if (r1.Cells[2].Value.ToString().Equals(currentRows))
+                    if (r1.Cells[2].Value.ToString().Equals(dataType))
                     {
                         r1.DefaultCellStyle.BackColor = Color.LightBlue;
                         r1.DefaultCellStyle.ForeColor = Color.Black;
-                        int curridx = r1.Index;
                         // When several bound rows match, the scroll ends on the last one.
-                        dgv1.FirstDisplayedScrollingRowIndex = dgv1.Rows[curridx].Index;
+                        dgv1.FirstDisplayedScrollingRowIndex = r1.Index;
                     }
                     else
                     {
@@ -1055,7 +1049,7 @@ namespace TelneFen
         /// </summary>
         private void Get_help(object sender, EventArgs e)
         {
-            System.IO.FileInfo location = new System.IO.FileInfo(@System.Reflection.Assembly.GetExecutingAssembly().Location);
+            System.IO.FileInfo location = new System.IO.FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
             string nomePathLocation = System.IO.Path.Combine(location.Directory.Parent.FullName + @"\Resources\");
 
             try
@@ -1099,7 +1093,7 @@ namespace TelneFen
                 progressStep++; Progress_bar();
                 // doc is repointed to each family in turn. Every helper below reads the shared
                 // field rather than taking a parameter.
-                doc = get_rfa_file.docRfa[m] as Autodesk.Revit.DB.Document;
+                doc = get_rfa_file.docRfa[m];
                 string nomeRfa = get_rfa_file.nameRfa[m];
                 Add_newname_to_existing_shared_parameter();
 
@@ -1122,12 +1116,12 @@ namespace TelneFen
             string year = DateTime.Now.Year.ToString();
             string month = DateTime.Now.Month.ToString();
             string day = DateTime.Now.Day.ToString();
-            string hour = DateTime.Now.ToLongTimeString();
+            string longTime = DateTime.Now.ToLongTimeString();
 
             string date = year + "-" + month + "-" + day;
-            string Time = hour.Replace(":", "-");
+            string time = longTime.Replace(":", "-");
 
-            string todayDate = date + "_" + Time;
+            string todayDate = date + "_" + time;
 
             logName = "ReplaceSharedParameters_Log_" + todayDate + ".txt";
             // The log is written after Close_task, because Log_setup reopens each family from disk
@@ -1212,7 +1206,7 @@ namespace TelneFen
         private void Add_newname_shared_parameter()
         {
             // Get path Location
-            System.IO.FileInfo location = new System.IO.FileInfo(@System.Reflection.Assembly.GetExecutingAssembly().Location);
+            System.IO.FileInfo location = new System.IO.FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
             string nomePathLocation = System.IO.Path.Combine(location.Directory.Parent.FullName + @"\Resources\");
 
             string nomeSharedParametro = nomePathLocation + "ReplaceParam.txt";
@@ -1230,29 +1224,25 @@ namespace TelneFen
                         // The scratch file is deleted before each definition, so the file opened
                         // below holds only the group created in this pass.
                         if (System.IO.File.Exists(nomeSharedParametro)) { System.IO.File.Delete(nomeSharedParametro); }
-                        guid1 = new Guid(existingSharedParam1[n].GUID.ToString());
+                        guid1 = new Guid(existingSharedParam1[n].GUID);
                         BuiltInParameterGroup paramGroup = existingSharedParam1[n].ParamGroup;
-                        ParameterType DataType = existingSharedParam1[n].DataType;
+                        ParameterType dataType = existingSharedParam1[n].DataType;
                         // AppendText creates the empty file, and closing it at once releases it
                         // before the application opens it.
                         System.IO.StreamWriter file = System.IO.File.AppendText(nomeSharedParametro);
                         file.Close();
                         uiApp.Application.SharedParametersFilename = nomeSharedParametro;
                         Autodesk.Revit.DB.DefinitionFile defFile = application.OpenSharedParameterFile();
-                        DefinitionGroups groups = defFile.Groups;
                         Autodesk.Revit.DB.DefinitionGroup group = defFile.Groups.Create("");
                         // UserModifiable, like the name, GUID, group and data type, comes from entry n.
-                        bool visible = existingSharedParam1[n].Modifiable;
-                        ExternalDefinitionCreationOptions options = new ExternalDefinitionCreationOptions(existingSharedParam1[n].Name, DataType);
-                        options.UserModifiable = visible;
+                        bool userModifiable = existingSharedParam1[n].Modifiable;
+                        ExternalDefinitionCreationOptions options = new ExternalDefinitionCreationOptions(existingSharedParam1[n].Name, dataType);
+                        options.UserModifiable = userModifiable;
                         // Setting the GUID explicitly keeps the new family parameter tied to the
                         // definition in the user's text file rather than to a freshly generated
                         // identity.
                         options.GUID = guid1;
                         group.Definitions.Create(options);
-                            var type = groups.GetType();
-                        var myGroup = groups["Added Shared Parameters"];
-                        var myParam = group.Definitions[existingSharedParam1[n].Name];
                         Autodesk.Revit.DB.ExternalDefinition def = group.Definitions[existingSharedParam1[n].Name] as Autodesk.Revit.DB.ExternalDefinition;
                         // The transaction is started and committed once per matched entry. A
                         // single Transaction object is reused, and it is disposed only after the
@@ -1271,13 +1261,13 @@ namespace TelneFen
                         // ParamBinding holds FamilyParameter.IsInstance as text. "False" means the
                         // old parameter was a type parameter, so the new one is added as a type
                         // parameter; any other text adds it as an instance parameter.
-                        if (existingSharedParam1[n].ParamBinding.ToString() == "False")
+                        if (existingSharedParam1[n].ParamBinding == "False")
                         {
-                            Autodesk.Revit.DB.FamilyParameter a = familyManager.AddParameter(def, paramGroup, false);
+                            familyManager.AddParameter(def, paramGroup, false);
                         }
                         else
                         {
-                            Autodesk.Revit.DB.FamilyParameter b = familyManager.AddParameter(def, paramGroup, true);
+                            familyManager.AddParameter(def, paramGroup, true);
                         }
                         trans.Commit();
                     }
@@ -1310,10 +1300,9 @@ namespace TelneFen
                                                          select item;
                 foreach (ExistingSharedParam item in items)
                 {
-                    string str = item.ParamFormula;
                     // The result is written back into the entry itself, so each following dgv3 row
                     // works on text that is already rewritten.
-                    string match = item.ParamFormula = Find_and_replace(str, parNameCurrent, parName);
+                    item.ParamFormula = Find_and_replace(item.ParamFormula, parNameCurrent, parName);
                 }
             }
         }
@@ -1356,7 +1345,7 @@ namespace TelneFen
                                 foreach (ExistingSharedParam item in items)
                                 {
                                     var value = item.ParamValue;
-                                    string itemName = item.Name.ToString();
+                                    string itemName = item.Name;
                                     // A formula takes priority. An entry with a formula has its
                                     // formula set on the parameter with the same name, and its
                                     // stored value is not written.
@@ -1369,11 +1358,11 @@ namespace TelneFen
                                         Replace_parameter_in_txt_file(r.Cells[1].Value.ToString(), r.Cells[2].Value.ToString(), nomeRfa);
                                     }
 
-                                    else if (famParam.IsShared && famParam.Definition.Name.ToString() == r.Cells[2].Value.ToString() && famParam.Definition.Name.ToString() == itemName)
+                                    else if (famParam.IsShared && famParam.Definition.Name == r.Cells[2].Value.ToString() && famParam.Definition.Name == itemName)
                                     {
                                         // This overload writes the value; its return value (the
                                         // type's value before the write) is not used here.
-                                        Get_shared_parameter_value(familyManager, currentType, famParam, doc, value);
+                                        Set_shared_parameter_value(familyManager, currentType, famParam, doc, value);
                                         Replace_parameter_in_txt_file(r.Cells[1].Value.ToString(), r.Cells[2].Value.ToString(), nomeRfa);
                                     }
                                 }
@@ -1497,9 +1486,9 @@ namespace TelneFen
         /// and replacement texts are taken literally, so characters such as '.', '(', '+' or '$'
         /// in a parameter name are not read as pattern syntax.
         /// </summary>
-        private string Find_and_replace(string value, string find_this, string replace_this, bool ignore_whole_words_only = true)
+        private string Find_and_replace(string value, string find_this, string replace_this, bool whole_words_only = true)
         {
-            string pattern = ignore_whole_words_only ? string.Format(@"(?<!\w){0}(?!\w)", Regex.Escape(find_this)) : Regex.Escape(find_this);
+            string pattern = whole_words_only ? string.Format(@"(?<!\w){0}(?!\w)", Regex.Escape(find_this)) : Regex.Escape(find_this);
             return Regex.Replace(value, pattern, m => replace_this);
         }
 
@@ -1513,10 +1502,9 @@ namespace TelneFen
 
             foreach (Autodesk.Revit.DB.FamilyParameter famParam in familyMgr.Parameters)
             {
-                ExistingFamilyParam item = new ExistingFamilyParam();
                 existingFamilyParam.Add(new ExistingFamilyParam
                 {
-                    Name = famParam.Definition.Name.ToString()
+                    Name = famParam.Definition.Name
                 });
             }
         }
@@ -1550,9 +1538,7 @@ namespace TelneFen
         private void Replace_parameter_in_txt_file(string oldName, string newName, string nomeRfa)
         {
             System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(1252);
-            string mypath = "";
-
-            mypath = nomeRfa;
+            string mypath = nomeRfa;
             // The replacement is case-sensitive and affects every ".rfa" in the path, so a file
             // named *.RFA maps to no catalog.
             mypath = mypath.Replace(".rfa", ".txt");
@@ -1563,7 +1549,6 @@ namespace TelneFen
                 contents = contents.Replace(oldName + "##", newName + "##");
                 System.IO.File.WriteAllText(mypath, contents, encoding);
             }
-            else { }
         }
 
         /// <summary>
@@ -1575,47 +1560,46 @@ namespace TelneFen
         private void Log_setup()
         {
             // Get combine path
-            string nomePathLocation = System.IO.Path.GetDirectoryName(get_rfa_file.nomeFileRfa) + "\\" + logName;
+            string logPath = System.IO.Path.GetDirectoryName(get_rfa_file.nomeFileRfa) + "\\" + logName;
             // Delete an existing log file with the same name
-            if (System.IO.File.Exists(nomePathLocation))
+            if (System.IO.File.Exists(logPath))
             {
-                System.IO.File.Delete(nomePathLocation);
+                System.IO.File.Delete(logPath);
             }
             string lineLog = " ";
-            Write_log_noTime(nomePathLocation, lineLog);
+            Write_log_noTime(logPath, lineLog);
             lineLog = DateTime.Now.ToString();
-            Write_log(nomePathLocation, lineLog);
+            Write_log(logPath, lineLog);
             lineLog = " ";
-            Write_log_noTime(nomePathLocation, lineLog);
+            Write_log_noTime(logPath, lineLog);
             lineLog = "===========================================  'Replace Shared Parameters' plug-in Log  ============================================";
-            Write_log(nomePathLocation, lineLog);
+            Write_log(logPath, lineLog);
             for (int j = 0; j < get_rfa_file.numFileRfa; j++)
             {
-                var path = get_rfa_file.nameRfa[j].ToString();
+                var path = get_rfa_file.nameRfa[j];
                 // The file name is the part after the last backslash; a path with no backslash is
                 // used whole.
                 var parts = path.Split('\\');
-                var last = parts.Length;
-                var lastPart = parts[last - 1];
+                var lastPart = parts[parts.Length - 1];
 
                 lineLog = " ";
-                Write_log_noTime(nomePathLocation, lineLog);
-                Write_log_noTime(nomePathLocation, "Processing of ", lastPart);
+                Write_log_noTime(logPath, lineLog);
+                Write_log_noTime(logPath, "Processing of ", lastPart);
                 lineLog = " ";
-                Write_log_noTime(nomePathLocation, lineLog);
+                Write_log_noTime(logPath, lineLog);
                 foreach (DataGridViewRow r in dgv3.Rows)
                 {
                     int cont = 0;
                     // The family is opened once per dgv3 row. The Revit API returns the document
                     // already open for the same path, so repeated opens do not pile up copies.
-                    Autodesk.Revit.DB.Document familyDoc = application.OpenDocumentFile(get_rfa_file.nameRfa[j].ToString());
+                    Autodesk.Revit.DB.Document familyDoc = application.OpenDocumentFile(get_rfa_file.nameRfa[j]);
                     Autodesk.Revit.DB.FamilyManager familyManager = familyDoc.FamilyManager;
 
                     foreach (FamilyParameter famParam in familyManager.Parameters)
                     {
                         if (famParam.IsShared)
                         {
-                            if (famParam.Definition.Name.ToString() == r.Cells[2].Value.ToString())
+                            if (famParam.Definition.Name == r.Cells[2].Value.ToString())
                             {
                                 cont = cont + 1;
                             }
@@ -1623,15 +1607,15 @@ namespace TelneFen
                     }
                     if (cont > 0)
                     {
-                        Write_log_noTime(nomePathLocation, "Parameter", "<" + r.Cells[1].Value.ToString() + ">", "successfully replaced with parameter ", "<" + r.Cells[2].Value.ToString() + ">");
+                        Write_log_noTime(logPath, "Parameter", "<" + r.Cells[1].Value.ToString() + ">", "successfully replaced with parameter ", "<" + r.Cells[2].Value.ToString() + ">");
                     }
                     else if (cont < 1)
                     {
-                        Write_log_noTime(nomePathLocation, "Parameter", "<" + r.Cells[1].Value.ToString() + ">", "NOT REPLACED AS IT DOESN'T EXIST", "");
+                        Write_log_noTime(logPath, "Parameter", "<" + r.Cells[1].Value.ToString() + ">", "NOT REPLACED AS IT DOESN'T EXIST", "");
                     }
                 }
                 // Once all rows are counted, the family (still open from the rows above) is closed.
-                application.OpenDocumentFile(get_rfa_file.nameRfa[j].ToString()).Close();
+                application.OpenDocumentFile(get_rfa_file.nameRfa[j]).Close();
             }
         }
 
