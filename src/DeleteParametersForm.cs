@@ -70,8 +70,8 @@ using Button = System.Windows.Forms.Button;
         public int contFamilyList = 0;
 
         List<ExistingParam> existingParam = new List<ExistingParam>();
-        internal List<ExistingSharedParam> existingSharedParam1 = new List<ExistingSharedParam>();
-        internal List<ExistingSharedParam> existingSharedParam2 = new List<ExistingSharedParam>();
+        internal List<ExistingSharedParam> existingParams = new List<ExistingSharedParam>();
+        internal List<ExistingSharedParam> existingNonSharedParams = new List<ExistingSharedParam>();
         internal List<ExistingFamilyParam> existingFamilyParam = new List<ExistingFamilyParam>();
         internal List<ExistingFamilyParam> existingParamNames = new List<ExistingFamilyParam>();
         internal List<SharedParam> sharedParam1 = new List<SharedParam>();
@@ -144,9 +144,9 @@ using Button = System.Windows.Forms.Button;
             this.secondaryCount = value;
         }
 
-        public void Ddoc(Document A_doc)
+        public void SetDocument(Document document)
         {
-            this.doc = A_doc;
+            this.doc = document;
         }
 
         public void SetParameterType(ParameterType value)
@@ -169,12 +169,12 @@ using Button = System.Windows.Forms.Button;
         /// </summary>
         internal void ClearAllSelections()
         {
-            foreach (DataGridViewRow dataGridViewRow2 in (IEnumerable)this.FamilyGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow2 in this.FamilyGrid.Rows)
                 this.FamilyGrid.Rows[dataGridViewRow2.Index].SetValues(new object[1]
                 {
-            (object) false
+            false
                 });
-            this.FamilyGrid.CurrentCell = (DataGridViewCell)null;
+            this.FamilyGrid.CurrentCell = null;
             this.Dgv1_end_edit();
         }
 
@@ -183,9 +183,9 @@ using Button = System.Windows.Forms.Button;
         /// </summary>
         private void Check_row_dgv1_cyan()
         {
-            foreach (DataGridViewRow dataGridViewRow1 in (IEnumerable)this.FamilyGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow1 in this.FamilyGrid.Rows)
             {
-                foreach (DataGridViewRow dataGridViewRow2 in (IEnumerable)this.SharedParamGrid.Rows)
+                foreach (DataGridViewRow dataGridViewRow2 in this.SharedParamGrid.Rows)
                 {
                     if (dataGridViewRow2.Visible && dataGridViewRow1.Cells[3].Value.ToString() == dataGridViewRow2.Cells[1].Value.ToString())
                         dataGridViewRow1.DefaultCellStyle.BackColor = Color.LightBlue;
@@ -195,13 +195,13 @@ using Button = System.Windows.Forms.Button;
 
         private void Check_row_dgv1_no_cyan()
         {
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.FamilyGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.FamilyGrid.Rows)
                 dataGridViewRow.DefaultCellStyle.BackColor = Color.White;
         }
 
         public void ResetParameterRowColors()
         {
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
                 dataGridViewRow.DefaultCellStyle.BackColor = Color.White;
         }
 
@@ -210,14 +210,14 @@ using Button = System.Windows.Forms.Button;
         /// </summary>
         public void HighlightExistingSharedRows()
         {
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
             {
                 GuidFilter guidFilter = new GuidFilter();
                 guidFilter.Guid = dataGridViewRow.Cells[1].Value.ToString();
 
-                if (this.existingSharedParam2.Exists(new Predicate<ExistingSharedParam>(guidFilter.MatchesGuid)))
+                if (this.existingNonSharedParams.Exists(new Predicate<ExistingSharedParam>(guidFilter.MatchesGuid)))
                     dataGridViewRow.DefaultCellStyle.BackColor = Color.LightBlue;
-                else if (this.existingSharedParam2.Exists(new Predicate<ExistingSharedParam>(guidFilter.MatchesGuidAgain)))
+                else if (this.existingNonSharedParams.Exists(new Predicate<ExistingSharedParam>(guidFilter.MatchesGuidAgain)))
                 {
                     dataGridViewRow.DefaultCellStyle.BackColor = Color.LightBlue;
                     dataGridViewRow.DefaultCellStyle.ForeColor = Color.Red;
@@ -231,31 +231,31 @@ using Button = System.Windows.Forms.Button;
         /// </summary>
         private void Check_checkbox_dgv1()
         {
-            foreach (DataGridViewRow dataGridViewRow1 in (IEnumerable)this.FamilyGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow1 in this.FamilyGrid.Rows)
                 this.FamilyGrid.Rows[dataGridViewRow1.Index].SetValues(new object[1]
                 {
-            (object) false
+            false
                 });
-            foreach (DataGridViewRow dataGridViewRow1 in (IEnumerable)this.FamilyGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow1 in this.FamilyGrid.Rows)
             {
-                foreach (DataGridViewRow dataGridViewRow2 in (IEnumerable)this.SharedParamGrid.Rows)
+                foreach (DataGridViewRow dataGridViewRow2 in this.SharedParamGrid.Rows)
                 {
                     if (dataGridViewRow2.Visible && dataGridViewRow1.Visible && dataGridViewRow1.Cells[3].Value.ToString() == dataGridViewRow2.Cells[1].Value.ToString())
                     {
                         if (dataGridViewRow1.Visible && dataGridViewRow1.DefaultCellStyle.ForeColor == Color.Violet)
                             this.FamilyGrid.Rows[dataGridViewRow1.Index].SetValues(new object[1]
                             {
-                        (object) false
+                        false
                             });
                         else if (dataGridViewRow1.Visible && dataGridViewRow1.DefaultCellStyle.ForeColor == Color.Red)
                             this.FamilyGrid.Rows[dataGridViewRow1.Index].SetValues(new object[1]
                             {
-                        (object) false
+                        false
                             });
                         else
                             this.FamilyGrid.Rows[dataGridViewRow1.Index].SetValues(new object[1]
                             {
-                        (object) true
+                        true
                             });
                     }
                 }
@@ -273,7 +273,7 @@ using Button = System.Windows.Forms.Button;
         /// </summary>
         public void HighlightExistingFamilyRows()
         {
-            foreach (DataGridViewRow gridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow gridViewRow in this.SharedParamGrid.Rows)
             {
                 FamilyNameFilter familyNameFilter = new FamilyNameFilter();
                 familyNameFilter.FamilyName = gridViewRow.Cells[0].Value.ToString();
@@ -293,7 +293,7 @@ using Button = System.Windows.Forms.Button;
         private void Get_filter_row_name()
         {
             string searchTerm = this.textBoxFilterShared.Text;
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
             {
                 if (!dataGridViewRow.Cells[1].Value.ToString().ToUpper().Contains(searchTerm.ToUpper()))
                 {
@@ -308,7 +308,7 @@ using Button = System.Windows.Forms.Button;
         private void Get_filter_type()
         {
             string searchTerm = this.comboBoxSharedParameters.Text;
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
             {
                 if (!dataGridViewRow.Cells[2].Value.ToString().ToUpper().Equals(searchTerm.ToUpper()))
                 {
@@ -515,11 +515,9 @@ using Button = System.Windows.Forms.Button;
         /// </summary>
         internal void Dgv1_remove_family_list()
         {
-            existingSharedParam2.Clear();
+            existingNonSharedParams.Clear();
             List<string> usedParamNames = new List<string>();
             List<string> usedParamNameType = new List<string>();
-            usedParamNames.Clear();
-            usedParamNameType.Clear();
 
             SharedParamGrid.Rows.Clear();
 
@@ -568,7 +566,7 @@ using Button = System.Windows.Forms.Button;
 
             for (int i = 0; i < get_rfa_file.docRfa.Count; i++)
             {
-                doc = (Document)get_rfa_file.docRfa[i];
+                doc = get_rfa_file.docRfa[i];
                 FamilyManager familyManager = this.doc.FamilyManager;
                 FamilyParameterSet parameters = familyManager.Parameters;
                 // The iterator is created once per document. After the first pass of the inner j
@@ -585,7 +583,7 @@ using Button = System.Windows.Forms.Button;
                         {
                             string definitionName = familyParameter.Definition.Name;
 
-                            if (!usedParamNames.Contains(definitionName.ToString()))
+                            if (!usedParamNames.Contains(definitionName))
                             {
                                 usedParamNames.Add(definitionName);
                                 usedParamNameType.Add("Shared");
@@ -596,13 +594,13 @@ using Button = System.Windows.Forms.Button;
                             // For each non-shared parameter met, the non-shared list is rebuilt
                             // from this.doc. Only entries with a positive id are shown as "Not
                             // Shared".
-                            Add_newname_to_existing_shared_parameter_2();
+                            Collect_existing_non_shared_parameters();
 
-                            for (int id = 0; id < this.existingSharedParam2.Count; id++)
+                            for (int id = 0; id < this.existingNonSharedParams.Count; id++)
                             {
-                                string definitionName = existingSharedParam2[id].Name.ToString();
-                                if ((!usedParamNames.Contains(definitionName.ToString()))
-                                    && (existingSharedParam2[id].ElemID.IntegerValue > 0))
+                                string definitionName = existingNonSharedParams[id].Name;
+                                if ((!usedParamNames.Contains(definitionName))
+                                    && (existingNonSharedParams[id].ElemID.IntegerValue > 0))
                                 {
                                     usedParamNames.Add(definitionName);
                                     usedParamNameType.Add("Not Shared");
@@ -617,7 +615,7 @@ using Button = System.Windows.Forms.Button;
             // usedParamNameType here. Shared rows are tinted light blue.
             for (int index = 0; index < usedParamNames.Count; index++)
             {
-                this.SharedParamGrid.Rows.Add(new object[3] { (object)false, usedParamNames[index], usedParamNameType[index] });
+                this.SharedParamGrid.Rows.Add(new object[3] { false, usedParamNames[index], usedParamNameType[index] });
 
                 if (usedParamNameType[index] == "Shared")
                     this.SharedParamGrid.Rows[index].DefaultCellStyle.BackColor = Color.LightBlue;
@@ -635,13 +633,13 @@ using Button = System.Windows.Forms.Button;
         /// </summary>
         private int Dgv1_end_edit()
         {
-            int index = 0;
+            int count = 0;
             // EndEdit commits a checkbox that is still being edited, so its new value is read
             // below.
             this.FamilyGrid.EndEdit();
-            foreach (DataGridViewRow dataGridViewRow1 in (IEnumerable)this.FamilyGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow1 in this.FamilyGrid.Rows)
             {
-                foreach (DataGridViewRow dataGridViewRow2 in (IEnumerable)this.SharedParamGrid.Rows)
+                foreach (DataGridViewRow dataGridViewRow2 in this.SharedParamGrid.Rows)
                 {
                     if (dataGridViewRow1.Cells[0].Value != null && dataGridViewRow2.Cells[0].Value != null)
                     {
@@ -649,12 +647,12 @@ using Button = System.Windows.Forms.Button;
                         DataGridViewCheckBoxCell gridViewCheckBoxCell1 = (DataGridViewCheckBoxCell)dataGridViewRow1.Cells[0];
                         DataGridViewCheckBoxCell gridViewCheckBoxCell2 = (DataGridViewCheckBoxCell)dataGridViewRow2.Cells[0];
                         if (Convert.ToBoolean(gridViewCheckBoxCell1.Value) && Convert.ToBoolean(gridViewCheckBoxCell2.Value))
-                            ++index;
+                            ++count;
                     }
                 }
             }
-            this.SetSelectedCount(index);
-            return index;
+            this.SetSelectedCount(count);
+            return count;
         }
 
         /// <summary>
@@ -664,8 +662,8 @@ using Button = System.Windows.Forms.Button;
         private int Dgv2_end_edit()
         {
             this.SharedParamGrid.EndEdit();
-            int index = 0;
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            int count = 0;
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
             {
                 if (dataGridViewRow.Cells[0].Value != null)
                 {
@@ -673,12 +671,12 @@ using Button = System.Windows.Forms.Button;
                        (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
                     if (Convert.ToBoolean(gridViewCheckBoxCell.Value))
                     {
-                        ++index;
+                        ++count;
                     }
                 }
             }
-            this.SetSelectedCount(index);
-            return index;
+            this.SetSelectedCount(count);
+            return count;
         }
 
 
@@ -697,8 +695,8 @@ using Button = System.Windows.Forms.Button;
         private void Close_task()
         {
 
-            this.existingSharedParam2.Clear();
-            this.existingSharedParam1.Clear();
+            this.existingNonSharedParams.Clear();
+            this.existingParams.Clear();
             this.existingParam.Clear();
 
             ClearAllSelections();
@@ -715,8 +713,8 @@ using Button = System.Windows.Forms.Button;
         #region <<Reset window>
         private void Reset_window(object sender, EventArgs e)
         {
-            this.existingSharedParam2.Clear();
-            this.existingSharedParam1.Clear();
+            this.existingNonSharedParams.Clear();
+            this.existingParams.Clear();
 
             this.existingFamilyParam.Clear();
             this.existingParamNames.Clear();
@@ -741,8 +739,8 @@ using Button = System.Windows.Forms.Button;
         }
         private void Reset_window()
         {
-            this.existingSharedParam2.Clear();
-            this.existingSharedParam1.Clear();
+            this.existingNonSharedParams.Clear();
+            this.existingParams.Clear();
 
             this.existingFamilyParam.Clear();
             this.existingParamNames.Clear();
@@ -786,7 +784,7 @@ using Button = System.Windows.Forms.Button;
       object sender,
       DataGridViewCellEventArgs e)
         {
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.FamilyGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.FamilyGrid.Rows)
             {
                 if (dataGridViewRow.Index == e.RowIndex)
                 {
@@ -794,14 +792,14 @@ using Button = System.Windows.Forms.Button;
                        (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
                     if (Convert.ToBoolean(gridViewCheckBoxCell.Value))
                     {
-                        dataGridViewRow.Cells[0].Value = (object)0;
+                        dataGridViewRow.Cells[0].Value = 0;
                         this.buttonFamilyListRemove.Enabled = false;
                     }
                     else
-                        dataGridViewRow.Cells[0].Value = (object)1;
+                        dataGridViewRow.Cells[0].Value = 1;
                 }
                 else
-                    dataGridViewRow.Cells[0].Value = (object)0;
+                    dataGridViewRow.Cells[0].Value = 0;
 
 
                 if (dataGridViewRow.Cells[0].Value != null)
@@ -827,7 +825,7 @@ using Button = System.Windows.Forms.Button;
         {
             this.numRowSelected = e.RowIndex;
             this.sharedParameterSelected.Clear();
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
             {
                 DataGridViewCheckBoxCell gridViewCheckBoxCell =
                         (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
@@ -835,7 +833,7 @@ using Button = System.Windows.Forms.Button;
                 {
                     if (Convert.ToBoolean(gridViewCheckBoxCell.Value))
                     {
-                        dataGridViewRow.Cells[0].Value = (object)0;
+                        dataGridViewRow.Cells[0].Value = 0;
                         this.buttonDeleteParameters.Enabled = false;
                     }
                     else
@@ -844,22 +842,21 @@ using Button = System.Windows.Forms.Button;
                       (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
                         if (Convert.ToBoolean(gridViewCheckBox2.Value))
                         {
-                            dataGridViewRow.Cells[0].Value = (object)0;
+                            dataGridViewRow.Cells[0].Value = 0;
                             this.buttonDeleteParameters.Enabled = false;
                         }
                         else
-                            dataGridViewRow.Cells[0].Value = (object)1;
+                            dataGridViewRow.Cells[0].Value = 1;
                     }
                 }
                 else
                     dataGridViewRow.Cells[0].Value = dataGridViewRow.Cells[0].Value;
             }
 
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
             {
                 if (dataGridViewRow.Cells[0].Value != null)
                 {
-                    int indice = dataGridViewRow.Index;
                     DataGridViewCheckBoxCell gridViewCheckBoxCell =
                        (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
                     if (Convert.ToBoolean(gridViewCheckBoxCell.Value))
@@ -927,11 +924,11 @@ using Button = System.Windows.Forms.Button;
         #region <<Button Help>
         private void Get_help(object sender, EventArgs e)
         {
-            var assemblyName = Assembly.GetExecutingAssembly().Location;
+            var assemblyPath = Assembly.GetExecutingAssembly().Location;
             // The help file is looked for in a Resources folder beside the assembly's parent
             // folder. Any failure from Process.Start, including a missing file, shows the same
             // message.
-            FileInfo fileInfo = new FileInfo(assemblyName);
+            FileInfo fileInfo = new FileInfo(assemblyPath);
             string path = Path.Combine(fileInfo.Directory.Parent.FullName + "\\Resources\\");
 
             try
@@ -958,23 +955,23 @@ using Button = System.Windows.Forms.Button;
         {
             for (int i = 0; i < get_rfa_file.docRfa.Count; i++)
             {
-                doc = (Document)get_rfa_file.docRfa[i];
+                doc = get_rfa_file.docRfa[i];
                 string docName = get_rfa_file.nameRfa[i];
                 string[] splitDocName = docName.Split('\\');
                 int indice1 = splitDocName.Length;
                 string fileName = splitDocName[indice1 - 1];
                 familyMgr = this.doc.FamilyManager;
-                foreach (DataGridViewRow dataGridViewRow1 in (IEnumerable)this.FamilyGrid.Rows)
+                foreach (DataGridViewRow dataGridViewRow1 in this.FamilyGrid.Rows)
                 {
                     if (FamilyGrid.Rows[dataGridViewRow1.Index].Cells[1].Value.ToString() == fileName)
                     {
-                        foreach (DataGridViewRow dataGridViewRow2 in (IEnumerable)this.SharedParamGrid.Rows)
+                        foreach (DataGridViewRow dataGridViewRow2 in this.SharedParamGrid.Rows)
                         {
                             int indice = dataGridViewRow2.Index;
                             foreach (FamilyParameter familyPar1 in familyMgr.Parameters)
                             {
                                 if (familyPar1.IsShared == true
-                                    && SharedParamGrid.Rows[indice].Cells[1].Value.ToString() == familyPar1.Definition.Name.ToString())
+                                    && SharedParamGrid.Rows[indice].Cells[1].Value.ToString() == familyPar1.Definition.Name)
                                 {
                                     dataGridViewRow2.DefaultCellStyle.BackColor = Color.LightBlue;
                                 }
@@ -994,17 +991,17 @@ using Button = System.Windows.Forms.Button;
         {
             for (int i = 0; i < get_rfa_file.docRfa.Count; i++)
             {
-                doc = (Document)get_rfa_file.docRfa[i];
+                doc = get_rfa_file.docRfa[i];
                 string docName = get_rfa_file.nameRfa[i];
                 string[] splitDocName = docName.Split('\\');
                 int indice1 = splitDocName.Length;
                 string fileName = splitDocName[indice1 - 1];
                 familyMgr = this.doc.FamilyManager;
-                foreach (DataGridViewRow dataGridViewRow1 in (IEnumerable)this.FamilyGrid.Rows)
+                foreach (DataGridViewRow dataGridViewRow1 in this.FamilyGrid.Rows)
                 {
                     if (FamilyGrid.Rows[dataGridViewRow1.Index].Cells[1].Value.ToString() == fileName)
                     {
-                        foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+                        foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
                         {
                             int indice = dataGridViewRow.Index;
                             foreach (FamilyParameter familyPar1 in familyMgr.Parameters)
@@ -1012,7 +1009,7 @@ using Button = System.Windows.Forms.Button;
                                 // Color.Name is "LightBlue" only for a colour created from the
                                 // known colour, as Color.LightBlue is.
                                 if (familyPar1.IsShared == true && SharedParamGrid.Rows[indice].DefaultCellStyle.BackColor.Name == "LightBlue"
-                                    && SharedParamGrid.Rows[indice].Cells[1].Value.ToString() != familyPar1.Definition.Name.ToString())
+                                    && SharedParamGrid.Rows[indice].Cells[1].Value.ToString() != familyPar1.Definition.Name)
                                 {
                                     dataGridViewRow.DefaultCellStyle.BackColor = Color.White;
                                 }
@@ -1025,24 +1022,24 @@ using Button = System.Windows.Forms.Button;
 
             for (int i = 0; i < get_rfa_file.docRfa.Count; i++)
             {
-                doc = (Document)get_rfa_file.docRfa[i];
+                doc = get_rfa_file.docRfa[i];
                 string docName = get_rfa_file.nameRfa[i];
                 string[] splitDocName = docName.Split('\\');
                 int indice1 = splitDocName.Length;
                 string fileName = splitDocName[indice1 - 1];
                 familyMgr = this.doc.FamilyManager;
-                foreach (DataGridViewRow dataGridViewRow1 in (IEnumerable)this.FamilyGrid.Rows)
+                foreach (DataGridViewRow dataGridViewRow1 in this.FamilyGrid.Rows)
                 {
                     if (FamilyGrid.Rows[dataGridViewRow1.Index].Cells[1].Value.ToString() == fileName)
                     {
-                        foreach (DataGridViewRow dataGridViewRow2 in (IEnumerable)this.SharedParamGrid.Rows)
+                        foreach (DataGridViewRow dataGridViewRow2 in this.SharedParamGrid.Rows)
                         {
                             int indice = dataGridViewRow2.Index;
                             foreach (FamilyParameter familyPar1 in familyMgr.Parameters)
                             {
                                 if (familyPar1.IsShared == true
 
-                                    && SharedParamGrid.Rows[indice].Cells[1].Value.ToString() == familyPar1.Definition.Name.ToString())
+                                    && SharedParamGrid.Rows[indice].Cells[1].Value.ToString() == familyPar1.Definition.Name)
                                 {
                                     dataGridViewRow2.DefaultCellStyle.BackColor = Color.LightBlue;
                                 }
@@ -1075,14 +1072,14 @@ using Button = System.Windows.Forms.Button;
                 this.ProgressStep = this.ProgressStep + 1;
                 this.Progress_bar();
                 // this.doc is re-pointed to each file in turn.
-                // Add_newname_to_existing_shared_parameter and Delete_parameters both act on
+                // Collect_existing_parameters and Delete_parameters both act on
                 // this.doc, so the assignment must come before them.
-                this.doc = (Document)this.get_rfa_file.docRfa[i];
+                this.doc = this.get_rfa_file.docRfa[i];
                 string nomeRfa = this.get_rfa_file.nameRfa[i];
                 this.ProgressStep = this.ProgressStep + 1; this.Progress_bar();
 
                 this.ProgressStep = this.ProgressStep + 1; this.Progress_bar();
-                Add_newname_to_existing_shared_parameter();
+                Collect_existing_parameters();
                 this.ProgressStep = this.ProgressStep + 1; this.Progress_bar();
 
                 Delete_parameters();
@@ -1143,7 +1140,6 @@ using Button = System.Windows.Forms.Button;
             //Set log file name
             if (i == 0)
             {
-                string DateString = DateTime.Now.ToShortDateString();
                 string YearString = DateTime.Now.Year.ToString();
                 string MonthString = DateTime.Now.Month.ToString();
                 string DayString = DateTime.Now.Day.ToString();
@@ -1176,10 +1172,10 @@ using Button = System.Windows.Forms.Button;
 
             //Get log data
             string logPath1 = Path.GetDirectoryName(this.get_rfa_file.nomeFileRfa) + "\\" + this.logName;
-            string fn = this.get_rfa_file.nameRfa[i].ToString();
-            string[] fileNames = fn.Split('\\');
-            int indice1 = fileNames.Length;
-            string fileName = fileNames[indice1 - 1];
+            string fn = this.get_rfa_file.nameRfa[i];
+            string[] pathParts = fn.Split('\\');
+            int indice1 = pathParts.Length;
+            string fileName = pathParts[indice1 - 1];
 
             //Write Log
             if (exitCode == 0)
@@ -1196,9 +1192,8 @@ using Button = System.Windows.Forms.Button;
 
                 // exitCode 0 means every ticked row is logged as deleted for this file. The log is
                 // built from the grid's ticks, not from what Delete_parameters actually removed.
-                foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+                foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
                 {
-                    int indice = dataGridViewRow.Index;
                     DataGridViewCheckBoxCell gridViewCheckBoxCell = (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
                     if (Convert.ToBoolean(gridViewCheckBoxCell.Value))
                     {
@@ -1223,9 +1218,8 @@ using Button = System.Windows.Forms.Button;
                 logStr = " ";
                 Write_log_noTime(logPath1, logStr);
 
-                foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+                foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
                 {
-                    int indice = dataGridViewRow.Index;
                     int cont = 0;
                     DataGridViewCheckBoxCell gridViewCheckBoxCell = (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
                     if (Convert.ToBoolean(gridViewCheckBoxCell.Value))
@@ -1235,7 +1229,7 @@ using Button = System.Windows.Forms.Button;
                         // the last Delete_parameters call; otherwise it is reported as deleted.
                         for (int j = 0; j < this.notFound.Count; j++)
                         {
-                            if (notFound[j].ToString() == dataGridViewRow.Cells[1].Value.ToString())
+                            if (notFound[j] == dataGridViewRow.Cells[1].Value.ToString())
                                 cont++;
                         }
                         if (cont > 0)
@@ -1276,15 +1270,15 @@ using Button = System.Windows.Forms.Button;
         }
         #endregion
 
-        #region <<add new name to existingSharedParam>>
-        //new name existent shared parameter
-        public void Add_newname_to_existing_shared_parameter()
+        #region <<collect existing parameters>>
+        //existing parameters of the current family document
+        public void Collect_existing_parameters()
         {
-            // Rebuilds existingSharedParam1 from the current document's parameters. Shared
+            // Rebuilds existingParams from the current document's parameters. Shared
             // parameters are always added. Non-shared ones are added only with a positive element
-            // id. Shared entries get guid1 as their GUID, and guid1 is never assigned in the shown
-            // code.
-            this.existingSharedParam1.Clear();
+            // id. Shared entries get guid1 as their GUID, and guid1 is never assigned in this
+            // class.
+            this.existingParams.Clear();
             familyMgr = this.doc.FamilyManager;
             FamilyType curType = familyMgr.CurrentType;
             //get all existing parameters in current family document
@@ -1292,10 +1286,10 @@ using Button = System.Windows.Forms.Button;
             {
                 if (fp1.IsShared == true)
                 {
-                    this.existingSharedParam1.Add(new ExistingSharedParam
+                    this.existingParams.Add(new ExistingSharedParam
                     {
                         GUID = guid1.ToString(),
-                        Name = fp1.Definition.Name.ToString(),
+                        Name = fp1.Definition.Name,
                         ElemID = fp1.Id
 
                     });
@@ -1304,9 +1298,9 @@ using Button = System.Windows.Forms.Button;
                 {
                     if (fp1.Id.IntegerValue > 0)
                     {
-                        this.existingSharedParam1.Add(new ExistingSharedParam
+                        this.existingParams.Add(new ExistingSharedParam
                         {
-                            Name = fp1.Definition.Name.ToString(),
+                            Name = fp1.Definition.Name,
                             ElemID = fp1.Id
                         });
                     }
@@ -1317,9 +1311,9 @@ using Button = System.Windows.Forms.Button;
         /// Keeps only non-shared parameters, with no id check. Callers apply the positive-id rule
         /// themselves.
         /// </summary>
-        public void Add_newname_to_existing_shared_parameter_2()
+        public void Collect_existing_non_shared_parameters()
         {
-            this.existingSharedParam2.Clear();
+            this.existingNonSharedParams.Clear();
             familyMgr = this.doc.FamilyManager;
             FamilyType curType = familyMgr.CurrentType;
             //get all existing parameters in current family document
@@ -1331,9 +1325,9 @@ using Button = System.Windows.Forms.Button;
                 }
                 else
                 {
-                    this.existingSharedParam2.Add(new ExistingSharedParam
+                    this.existingNonSharedParams.Add(new ExistingSharedParam
                     {
-                        Name = fp1.Definition.Name.ToString(),
+                        Name = fp1.Definition.Name,
                         ElemID = fp1.Id
                     });
                 }
@@ -1345,7 +1339,7 @@ using Button = System.Windows.Forms.Button;
         #region <<Delete Shared Parameters >>
         /// <summary>
         /// Deletes every ticked parameter from the current family document (this.doc). Names are
-        /// matched against existingSharedParam1, so Add_newname_to_existing_shared_parameter must
+        /// matched against existingParams, so Collect_existing_parameters must
         /// have run on the same document first. Ticked names with no match go into notFound, and
         /// any entry there sets exitCode to -1 so Log_setup writes "was not found" lines.
         /// </summary>
@@ -1353,14 +1347,11 @@ using Button = System.Windows.Forms.Button;
         {
             this.exitCode = 0;
             notFound.Clear();
-            FamilyManager FamilyManagerManager = this.doc.FamilyManager;
+            FamilyManager familyManager = this.doc.FamilyManager;
             Transaction trans = new Transaction(this.doc);
 
-            // item0 is read here but nothing below uses it.
-            ExistingSharedParam item0 = this.existingSharedParam1.FirstOrDefault<ExistingSharedParam>();
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
             {
-                int indice = dataGridViewRow.Index;
                 DataGridViewCheckBoxCell dataGridViewCheckBoxCell =
                    (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
                 if (Convert.ToBoolean(dataGridViewCheckBoxCell.Value))
@@ -1369,21 +1360,19 @@ using Button = System.Windows.Forms.Button;
                     // One row name can match several list entries. Each match gets its own
                     // Start/Commit pair on the same Transaction object, so each deletion is
                     // committed on its own.
-                    for (int j = 0; j < this.existingSharedParam1.Count; j++)
+                    for (int j = 0; j < this.existingParams.Count; j++)
                     {
-                        if (dataGridViewRow.Cells[1].Value.ToString() == existingSharedParam1[j].Name)
+                        if (dataGridViewRow.Cells[1].Value.ToString() == existingParams[j].Name)
                         {
                             cont++;
                             trans.Start("Delete Parameters");
-                            int ID = Convert.ToInt32(existingSharedParam1[j].ElemID.ToString());
+                            int ID = Convert.ToInt32(existingParams[j].ElemID.ToString());
                             // Only ids above zero are deleted. Non-positive ids are skipped, but
                             // the transaction is still started and committed, and the name still
                             // counts as found.
                             if (ID > 0)
                             {
-                                ElementId uid = new ElementId(ID);
-                                ElementId id = uid;
-                                this.doc.Delete(id);
+                                this.doc.Delete(new ElementId(ID));
                             }
                             trans.Commit();
 
@@ -1398,7 +1387,7 @@ using Button = System.Windows.Forms.Button;
 
             // The document is saved after all ticked rows are processed, whether or not anything
             // was deleted.
-            FamilyManagerManager.Dispose();
+            familyManager.Dispose();
             this.doc.Save();
             if (trans != null)
                 trans.Dispose();
@@ -1439,8 +1428,7 @@ using Button = System.Windows.Forms.Button;
                 if (titleStr1 == splittedStrings[1].Trim() && cont != 0)
                 {
                     cont2++;
-                    int intID = e1.Id.IntegerValue;
-                    ID = intID;
+                    ID = e1.Id.IntegerValue;
                 }
             }
 
@@ -1482,7 +1470,7 @@ using Button = System.Windows.Forms.Button;
         {
             int ID = 0;
 
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
             {
                 DataGridViewCheckBoxCell gridViewCheckBoxCell =
                 (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
@@ -1501,8 +1489,7 @@ using Button = System.Windows.Forms.Button;
                             string titleStr1 = e1.Name.ToString();
                             if (titleStr1 == "N1_FOCUS_PLUS_1_Housing")
                             {
-                                ElementId valueStr = e1.Id;
-                                ID = valueStr.IntegerValue;
+                                ID = e1.Id.IntegerValue;
                                 MessageBox.Show("value", titleStr1 + "   " + ID.ToString());
                             }
                         }
@@ -1527,10 +1514,10 @@ using Button = System.Windows.Forms.Button;
 
             foreach (Element e1 in includeColl)
             {
-                if (e1.GetType().Name.ToString() == "FamilyInstance")
+                if (e1.GetType().Name == "FamilyInstance")
                     MessageBox.Show("inst", e1.Name.ToString() + "   " + e1.Id.ToString());
 
-                if (e1.GetType().Name.ToString() == "Family")
+                if (e1.GetType().Name == "Family")
                     MessageBox.Show("family", e1.Name.ToString() + "   " + e1.Id.ToString());
             }
         }
@@ -1565,7 +1552,7 @@ using Button = System.Windows.Forms.Button;
             string nomeRfa)
         {
             string eachParamValue = "";
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
             {
                 DataGridViewCheckBoxCell gridViewCheckBoxCell =
                          (DataGridViewCheckBoxCell)dataGridViewRow.Cells[0];
@@ -1606,8 +1593,8 @@ using Button = System.Windows.Forms.Button;
 
                     if (eachParamValue != "noValue")
                     {
-                        FamilyManager FamilyManagerManager = this.doc.FamilyManager;
-                        FamilyTypeSet familyTypeSet = FamilyManagerManager.Types;
+                        FamilyManager familyManager = this.doc.FamilyManager;
+                        FamilyTypeSet familyTypeSet = familyManager.Types;
                         FamilyTypeSetIterator itFam = familyTypeSet.ForwardIterator();
                         itFam.Reset();
 
@@ -1617,9 +1604,9 @@ using Button = System.Windows.Forms.Button;
                         while (itFam.MoveNext())
                         {
                             FamilyType familyType1 = itFam.Current as FamilyType;
-                            FamilyManagerManager.CurrentType = familyType1;
+                            familyManager.CurrentType = familyType1;
 
-                            IList<FamilyParameter> param = FamilyManagerManager.GetParameters();
+                            IList<FamilyParameter> param = familyManager.GetParameters();
                             IEnumerator<FamilyParameter> ie = param.GetEnumerator();
 
                             while (ie.MoveNext())
@@ -1627,7 +1614,7 @@ using Button = System.Windows.Forms.Button;
                                 FamilyParameter eachParam = ie.Current;
                                 if (eachParam.IsShared)
                                 {
-                                    if (eachParam != null && eachParam.Definition.Name.ToString()
+                                    if (eachParam != null && eachParam.Definition.Name
                                         == SharedParamGrid.Rows[indice2].Cells[1].Value.ToString())
                                     {
                                         string storageType = eachParam.StorageType.ToString();
@@ -1646,7 +1633,7 @@ using Button = System.Windows.Forms.Button;
                                                 MessageBox.Show(text, caption, buttons, MessageBoxIcon.Warning);
                                                 this.exitCode = -999;
                                                 this.Reset_window();
-                                                FamilyManagerManager.Dispose();
+                                                familyManager.Dispose();
                                                 trans.Commit();
                                                 this.doc.Save();
                                                 if (trans != null)
@@ -1657,7 +1644,7 @@ using Button = System.Windows.Forms.Button;
                                             else
                                             {
                                                 string param_value = eachParamValue;
-                                                Set_shared_parameter_value(FamilyManagerManager, familyType1, eachParam, this.doc, param_value);
+                                                Set_shared_parameter_value(familyManager, familyType1, eachParam, this.doc, param_value);
                                             }
                                         }
                                         else if (eachParam.Definition.ParameterType.ToString() == "YesNo")
@@ -1665,9 +1652,9 @@ using Button = System.Windows.Forms.Button;
                                             // Yes/No values are taken only as "1" or "0". Other
                                             // text leaves the parameter unchanged.
                                             if (eachParamValue == "1")
-                                                FamilyManagerManager.Set(eachParam, 1);
+                                                familyManager.Set(eachParam, 1);
                                             else if (eachParamValue == "0")
-                                                FamilyManagerManager.Set(eachParam, 0);
+                                                familyManager.Set(eachParam, 0);
 
                                         }
                                         else if (storageType == "ElementId")
@@ -1697,7 +1684,7 @@ using Button = System.Windows.Forms.Button;
                                                     MessageBox.Show(text, caption, buttons, MessageBoxIcon.Warning);
                                                     this.exitCode = -999;
                                                     this.Reset_window();
-                                                    FamilyManagerManager.Dispose();
+                                                    familyManager.Dispose();
                                                     trans.Commit();
                                                     this.doc.Save();
                                                     if (trans != null)
@@ -1716,10 +1703,10 @@ using Button = System.Windows.Forms.Button;
                                                 if (valueId != 0)
                                                 {
                                                     param_value = Get_family_list(eachParamValue, nomeRfa).ToString();
-                                                    Set_shared_parameter_value(FamilyManagerManager, familyType1, eachParam, this.doc, param_value);
+                                                    Set_shared_parameter_value(familyManager, familyType1, eachParam, this.doc, param_value);
                                                     continue;
                                                 }
-                                                FamilyManagerManager.Dispose();
+                                                familyManager.Dispose();
                                                 trans.Commit();
                                                 this.doc.Save();
                                                 if (trans != null)
@@ -1728,12 +1715,12 @@ using Button = System.Windows.Forms.Button;
 
                                             }
 
-                                            Set_shared_parameter_value(FamilyManagerManager, familyType1, eachParam, this.doc, param_value);
+                                            Set_shared_parameter_value(familyManager, familyType1, eachParam, this.doc, param_value);
                                         }
                                         else
                                         {
                                             string param_value = eachParamValue;
-                                            Set_shared_parameter_value(FamilyManagerManager, familyType1, eachParam, this.doc, param_value);
+                                            Set_shared_parameter_value(familyManager, familyType1, eachParam, this.doc, param_value);
 
 
                                         }
@@ -1742,7 +1729,7 @@ using Button = System.Windows.Forms.Button;
                             }
                         }
                         //transaction commit
-                        FamilyManagerManager.Dispose();
+                        familyManager.Dispose();
                         trans.Commit();
                         this.doc.Save();
                         if (trans != null)
@@ -1772,7 +1759,7 @@ using Button = System.Windows.Forms.Button;
         {
             string text = this.textBoxFilterShared.Text;
             string comboFilter = this.comboBoxSharedParameters.Text;
-            foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.SharedParamGrid.Rows)
+            foreach (DataGridViewRow dataGridViewRow in this.SharedParamGrid.Rows)
                 dataGridViewRow.Visible = true;
 
             //filter with family name and category
@@ -1813,7 +1800,7 @@ using Button = System.Windows.Forms.Button;
         /// </summary>
         private string ReplaceText(string input, string pattern, string replacement, bool wholeWord)
         {
-            string regexPattern = wholeWord ? string.Format("\\b{0}\\b", (object)pattern) : pattern;
+            string regexPattern = wholeWord ? string.Format("\\b{0}\\b", pattern) : pattern;
             return Regex.Replace(input, regexPattern, replacement);
         }
         #endregion
@@ -1853,9 +1840,7 @@ using Button = System.Windows.Forms.Button;
         string newName,
         string nomeRfa)
         {
-            string path = "";
-            path = nomeRfa;
-            path = path.Replace(".rfa", ".txt");
+            string path = nomeRfa.Replace(".rfa", ".txt");
             if (File.Exists(path))
             {
                 string str = File.ReadAllText(path);
@@ -1874,37 +1859,35 @@ using Button = System.Windows.Forms.Button;
         private string Read_parameter_value_in_txt_file(
             string nomeRfa, int row)
         {
-            string path = "";
-            path = nomeRfa;
-            path = path.Replace(".rfa", ".txt");
+            string path = nomeRfa.Replace(".rfa", ".txt");
             string eachParamValue = "noValue";
             if (File.Exists(path))
             {
-                string itemLine1 = "";
+                string typeName = "";
                 int indice1 = 0;
 
                 // A comma is prefixed to both the key and each header field, so a column only
                 // matches from its start. Example: ",Width##" matches the field ",Width##x" but
                 // not ",MaxWidth##x".
-                string poss1 = "," + SharedParamGrid.Rows[row].Cells[1].Value.ToString() + "##";
+                string headerKey = "," + SharedParamGrid.Rows[row].Cells[1].Value.ToString() + "##";
                 string[] lines = File.ReadAllLines(path);
                 // lines[0] fails on an empty file.
-                if (lines[0].Contains(poss1))
+                if (lines[0].Contains(headerKey))
                 {
-                    string[] paramValue1 = lines[0].Split(',');
+                    string[] headerFields = lines[0].Split(',');
 
                     familyMgr = this.doc.FamilyManager;
                     foreach (FamilyType famType1 in familyMgr.Types)
                     {
                         if (!string.IsNullOrWhiteSpace(famType1.Name))
-                            itemLine1 = famType1.Name;
+                            typeName = famType1.Name;
                     }
 
                     for (int j = 1; j < lines.Length; j++)
                     {
                         string[] line2 = lines[j].Split(',');
 
-                        if (line2[0] == itemLine1)
+                        if (line2[0] == typeName)
                         {
                             indice1 = j;
                             break;
@@ -1921,13 +1904,13 @@ using Button = System.Windows.Forms.Button;
 
                     // Header field i and data field i are the same column. Example: header
                     // "Type,Width##L" and line "T1,120" give "120" for Width.
-                    for (int i = 0; i < paramValue1.Length; i++)
+                    for (int i = 0; i < headerFields.Length; i++)
                     {
-                        paramValue1[i] = ("," + paramValue1[i]);
-                        if (paramValue1[i].Contains(poss1))
+                        headerFields[i] = ("," + headerFields[i]);
+                        if (headerFields[i].Contains(headerKey))
                         {
                             string[] line1 = lines[indice1].Split(',');
-                            eachParamValue = line1[i].ToString();
+                            eachParamValue = line1[i];
                             return eachParamValue;
                         }
                     }
@@ -1947,7 +1930,7 @@ using Button = System.Windows.Forms.Button;
             StreamWriter streamWriter = File.AppendText(logPath);
             try
             {
-                string str = string.Format("{0:G}", (object)lineLog);
+                string str = string.Format("{0:G}", lineLog);
                 streamWriter.WriteLine(str);
             }
             finally
@@ -1961,7 +1944,7 @@ using Button = System.Windows.Forms.Button;
             StreamWriter streamWriter = File.AppendText(logPath);
             try
             {
-                string str = string.Format("{0}", (object)lineLog);
+                string str = string.Format("{0}", lineLog);
                 streamWriter.WriteLine(str);
             }
             finally
@@ -1974,7 +1957,7 @@ using Button = System.Windows.Forms.Button;
             StreamWriter streamWriter = File.AppendText(logPath);
             try
             {
-                string str = string.Format("{0} {1}", (object)txt1, (object)txt2);
+                string str = string.Format("{0} {1}", txt1, txt2);
                 streamWriter.WriteLine(str);
             }
             finally
@@ -1988,7 +1971,7 @@ using Button = System.Windows.Forms.Button;
             try
             {
                 // Fields are left-aligned to at least 10 characters, and longer text is not cut.
-                string str = string.Format("{0} {1,-10} {2,-10} ", (object)txt1, (object)txt2, (object)txt3);
+                string str = string.Format("{0} {1,-10} {2,-10} ", txt1, txt2, txt3);
                 streamWriter.WriteLine(str);
             }
             finally
@@ -2672,7 +2655,7 @@ using Button = System.Windows.Forms.Button;
         /// </summary>
         private sealed class GuidFilter
         {
-            public string Guid = (string)null;
+            public string Guid = null;
 
             public bool MatchesGuid(ExistingSharedParam param) => param.GUID == this.Guid;
 
@@ -2681,7 +2664,7 @@ using Button = System.Windows.Forms.Button;
 
         private sealed class FamilyNameFilter
         {
-            public string FamilyName = (string)null;
+            public string FamilyName = null;
 
             /// <summary>
             /// FamilyName must be set before use, or ToLower throws.

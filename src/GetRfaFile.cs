@@ -112,7 +112,7 @@ internal class GetRfaFile
 
                             nameRfa.Add(fileName);
                             Document docWork = application.OpenDocumentFile(fileName);
-                            f.Ddoc(docWork);
+                            f.SetDocument(docWork);
                             docRfa.Add(docWork);
 
 
@@ -286,7 +286,7 @@ internal class GetRfaFile
     /// </summary>
     internal string BrowseRfaFiles(Document doc, DeleteParametersForm f)
     {
-        if (!OpenFamilyFiles(doc, f.label1, f.Ddoc, "Delete Parameters"))
+        if (!OpenFamilyFiles(doc, f.label1, f.SetDocument, "Delete Parameters"))
             return "false";
 
         f.contFamilyList = 0;
@@ -307,7 +307,7 @@ internal class GetRfaFile
     /// </summary>
     internal string BrowseRfaFiles(Document doc, TelneFen.ReplaceSharedParametersForm f)
     {
-        if (!OpenFamilyFiles(doc, f.label1, f.Ddoc, "Replace Shared Parameters"))
+        if (!OpenFamilyFiles(doc, f.label1, f.SetDocument, "Replace Shared Parameters"))
             return "false";
 
         List<string> guids = new List<string>();
@@ -333,7 +333,7 @@ internal class GetRfaFile
     /// pick), and each accepted family opened into docRfa and nameRfa. Returns false when the
     /// dialog is cancelled.
     /// </summary>
-    private bool OpenFamilyFiles(Document doc, Label label, Action<Document> ddoc, string title)
+    private bool OpenFamilyFiles(Document doc, Label label, Action<Document> setDocument, string title)
     {
         FileInfo f1 = new FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
         string file = Path.Combine(f1.Directory.Parent.FullName + @"\Resources\") + @"rfaPath.txt";
@@ -369,7 +369,7 @@ internal class GetRfaFile
                         break;
                     }
                     Document docWork = application.OpenDocumentFile(fileName);
-                    ddoc(docWork);
+                    setDocument(docWork);
                     docRfa.Add(docWork);
                     nameRfa.Add(fileName);
                     FileNameRef.fileNameRef = fileName;

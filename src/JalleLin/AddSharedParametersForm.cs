@@ -43,9 +43,9 @@ namespace JalleLin
             doc = commandData.Application.ActiveUIDocument.Document;
         }
 
-        public void Ddoc(Document A_doc)
+        public void SetDocument(Document document)
         {
-            this.doc = A_doc;
+            this.doc = document;
         }
 
         private void Button_file_rfa_dialog_click(object sender, EventArgs e)

@@ -140,7 +140,7 @@ namespace TelneFen
 
         public void SetStepOffset(int offset) { stepOffset = offset; }
 
-        public void Ddoc(Document newDoc) { doc = newDoc; }
+        public void SetDocument(Document newDoc) { doc = newDoc; }
 
         public void SetParameterType(ParameterType type) { parameterType = type; }
 
